@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class MeskaWakeUp : MonoBehaviour {
+
+	public Transform target; // which meska object we want to take action
+	
+	// private data
+	private Meska meskaData;
+	
+	void Start () {
+		
+		if(target)
+		{
+			meskaData = target.GetComponent<Meska>();
+		}
+	}
+	
+	void Update () {
+	
+	}
+	
+	void OnTriggerEnter(Collider col)
+	{
+		if(col.gameObject.tag == "Player")
+		{
+			meskaData.WakeUp();
+		}
+	}
+	
+}
