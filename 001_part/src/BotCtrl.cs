@@ -1030,7 +1030,7 @@ public class BotCtrl : RedBeeObject
         rigidbody.velocity = new Vector3 (0, rigidbody.velocity.y, 0);
     }
 
-    public void DisableControls (float sec) {
+    public void DisableControls (float sec = 1000f) {
         disabledControls = true;
         timeToEnableControls = sec;
     }

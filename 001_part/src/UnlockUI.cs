@@ -763,6 +763,11 @@ public class UnlockUI : MonoBehaviour
 	}
 
 
+	void HandleShowStore ()
+	{
+		HandleShowStore (0);
+	}
+
 	void HandleShowStore (int lvl = 0)
 	{
 		ChangeTitleToStore (true);

@@ -1,0 +1,40 @@
+// Shared ground for the tests: each starts from a fresh engine host and fresh static game state,
+// and builds what its job's scene would hold, as Unity would load it (inactive while the inspector
+// fields are set, then activated).
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public abstract class HostTest : IDisposable
+{
+	protected HostTest ()
+	{
+		Host.Reset ();
+		foreach (Type type in typeof (Carousel).Assembly.GetTypes ()) {
+			if (type.IsEnum || type.ContainsGenericParameters || type.Name.Contains ("<"))
+				continue;
+			foreach (FieldInfo field in type.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!field.IsLiteral && !field.IsInitOnly)
+					field.SetValue (null, null);
+			type.TypeInitializer?.Invoke (null, null);
+		}
+	}
+
+	public void Dispose ()
+	{
+		Host.Reset ();
+	}
+
+	/// An object as a scene holds it before it loads: inactive, so fields can be set before Awake.
+	protected static GameObject Inactive (string name, Transform parent = null)
+	{
+		GameObject go = new GameObject (name);
+		go.SetActive (false);
+		if (parent != null)
+			go.transform.parent = parent;
+		return go;
+	}
+}
