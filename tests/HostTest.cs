@@ -3,6 +3,7 @@
 // fields are set, then activated).
 using System;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -19,8 +20,19 @@ public abstract class HostTest : IDisposable
 			foreach (FieldInfo field in type.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!field.IsLiteral && !field.IsInitOnly)
 					field.SetValue (null, null);
-			type.TypeInitializer?.Invoke (null, null);
+			if (type.TypeInitializer != null)
+				RerunStaticInitializer (type.TypeInitializer);
 		}
+	}
+
+	/// Runs a static initializer again (a plain Invoke of it does nothing once it has run).
+	static void RerunStaticInitializer (ConstructorInfo initializer)
+	{
+		DynamicMethod rerun = new DynamicMethod ("rerun", null, Type.EmptyTypes, initializer.Module, true);
+		ILGenerator il = rerun.GetILGenerator ();
+		il.Emit (OpCodes.Call, initializer);
+		il.Emit (OpCodes.Ret);
+		rerun.Invoke (null, null);
 	}
 
 	public void Dispose ()
