@@ -664,8 +664,10 @@ public class UIControls : MonoBehaviour {
 			}
 		}
 
-		// Moves the quality marker to match the stored Registry.currentQuality.
+		// Moves the quality marker to match the stored Registry.currentQuality, which the settings
+		// panel starts from.
 		SetQualityButton();
+		lastQualitySettings = currentQuality = Registry.currentQuality;
 		
 		// Fire and use availability depends on the level number; Hide applies it from the next
 		// Update on.
@@ -903,8 +905,6 @@ public class UIControls : MonoBehaviour {
 				ShowSettings(false);
 				ShowOptions(true);
 				
-				SaveManager.SaveData();
-				
 				// Quality is applied only on leaving settings, and only when currentQuality
 				// differs from lastQualitySettings.
 				if( lastQualitySettings != currentQuality ){
@@ -912,6 +912,8 @@ public class UIControls : MonoBehaviour {
 					Registry.currentQuality = currentQuality;
 					QualitySettings.SetQualityLevel(Registry.currentQuality, true);
 				}
+				
+				SaveManager.SaveData();
 			}
 
 
