@@ -1,7 +1,7 @@
 /*
  * The Hrotorg level's scene: fades the level in on Start, and LoadMenu fades to black and then
- * loads the map. When the boss is beaten, ShowIntro plays the closing cut-scene (the intro object,
- * shown for introLength seconds) and then goes to the map the same way.
+ * loads the map. Once the boss is beaten, ShowIntro plays the closing cut-scene (the intro object,
+ * shown for introLength seconds) before the map.
  */
 using UnityEngine;
 
@@ -106,6 +106,14 @@ public class HrotorgScene : BaseScene
 
 	public override void LoadMenu ()
 	{
+		// Once the boss is beaten, the way back to the map (the finish panel) plays the closing
+		// cut-scene first.
+		if (Registry.levelFinished && intro && !intro.activeSelf)
+		{
+			ShowIntro();
+			return;
+		}
+
 		// The cut-scene may also ask for the menu (ChangeCamera.loadMenu); the fade runs once.
 		if (flag == "menu")
 			return;

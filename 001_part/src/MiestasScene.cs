@@ -295,7 +295,7 @@ public class MiestasScene : BaseScene
 
 	void ContinueLoading ()
 	{
-		Settings.continueLevelLoading = true;
+		Settings.continueLevelLoading = false;
 		base.LoadMenu();
 	}
 	
