@@ -1,6 +1,6 @@
 /*
  * The character scene's controller (on "Scene Control (player)", and on the cover page's scene
- * object): holds the characters shown there and goes to the map.
+ * object): registers itself as Registry.scene, holds the characters shown there and goes to the map.
  */
 using UnityEngine;
 
@@ -8,6 +8,10 @@ public class PlayerScene : MonoBehaviour
 {
 	public GameObject[] players = new GameObject[4];
 
+	void Awake()
+	{
+		Registry.scene = gameObject;
+	}
 
 	public void LoadMap()
 	{
