@@ -1,13 +1,14 @@
 using UnityEngine;
 
-// Settings of the mini-game scene (on the object UIControls.BGSettings points to), and
-// the end of a game: BabyGameSettings.doFinish becomes gameFinished after finishDelay.
+// Settings of the mini-game scene (on the object UIControls.BGSettings points to), handed on
+// to its platforms, and the end of a game: BabyGameSettings.doFinish becomes gameFinished after finishDelay.
 public class BabyGameInit : MonoBehaviour {
 
 	// per platform, index 0..3: movement type 1..5, speed (below 0 the other way), targets 1..2
 	public int[] platformTypes = new int[] {1, 1, 1, 1};
 	public int[] platformSpeed = new int[] {1, 1, 1, 1};
 	public int[] platformTarget = new int[] {1, 1, 1, 1};
+	public PlatformMotion[] platforms = new PlatformMotion[0];
 
 	// wait after the last orange before the game ends (the last orange may zero it)
 	public float finishDelay = 1f;
@@ -21,6 +22,11 @@ public class BabyGameInit : MonoBehaviour {
 	}
 
 	void Update () {
+		for (int i = 0; i < platforms.Length; i++) {
+			platforms[i].movementType = platformTypes[i];
+			platforms[i].speed = platformSpeed[i];
+		}
+
 		if (!BabyGameSettings.doFinish) {
 			return;
 		}
