@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public AudioClip() { }
         public AudioClip(string name, float length) { this.name = name; this.length = length; }
         public float length { get; set; }
     }
@@ -19,16 +18,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; time = 0f; }
-        public void Play(ulong delay) => Play();
         public void Stop() { isPlaying = false; time = 0f; }
-        public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip) => PlayedOneShots.Add(clip);
         public void PlayOneShot(AudioClip clip, float volumeScale) => PlayedOneShots.Add(clip);
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayedAtPoint.Add(clip);
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) => PlayedAtPoint.Add(clip);

@@ -17,10 +17,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool active)
         {
             this.name = name;
@@ -28,8 +24,6 @@ namespace UnityEngine
             Scene.objects.Add(this);
             transform = (Transform)AddRaw(typeof(Transform));
         }
-
-        public GameObject gameObject => this;
         public bool activeSelf => activeField;
         public bool activeInHierarchy => activeField && !destroyed && (transform.parentField == null || transform.parentField.gameObject.activeInHierarchy);
         public void SetActive(bool value)
@@ -37,8 +31,6 @@ namespace UnityEngine
             if (activeField == value || destroyed) return;
             Scene.ChangeActivation(transform, () => activeField = value);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         // ---------- finding ----------
         public static GameObject Find(string name)
@@ -106,7 +98,6 @@ namespace UnityEngine
             return null;
         }
         public Component[] GetComponents(Type type) => comps.FindAll(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-        public T[] GetComponents<T>() => Cast<T>(GetComponents(typeof(T)));
 
         public Component GetComponentInChildren(Type type)
         {
@@ -128,19 +119,11 @@ namespace UnityEngine
             Collect(type, includeInactive, list);
             return list.ToArray();
         }
-        public T[] GetComponentsInChildren<T>() => Cast<T>(GetComponentsInChildren(typeof(T), false));
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => Cast<T>(GetComponentsInChildren(typeof(T), includeInactive));
         void Collect(Type type, bool includeInactive, List<Component> list)
         {
             if (!includeInactive && !activeInHierarchy) return;
             list.AddRange(GetComponents(type));
             foreach (var ch in transform.children) ch.gameObject.Collect(type, includeInactive, list);
-        }
-        internal static T[] Cast<T>(Component[] a)
-        {
-            var r = new T[a.Length];
-            for (int i = 0; i < a.Length; i++) r[i] = (T)(object)a[i];
-            return r;
         }
 
         // Unity 4 shortcut properties
@@ -149,14 +132,10 @@ namespace UnityEngine
         public AudioSource audio => GetComponent<AudioSource>();
         public Renderer renderer => GetComponent<Renderer>();
         public Animation animation => GetComponent<Animation>();
-        public Camera camera => GetComponent<Camera>();
-        public Light light => GetComponent<Light>();
-        public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 
         // ---------- messages ----------
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver, false);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver, true);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options, false);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => SendMessage(methodName, value, options, true);
         void SendMessage(string methodName, object value, SendMessageOptions options, bool withArg)
         {

@@ -30,7 +30,7 @@ namespace UnityEngine
             Time.Reset();
             Application.Reset();
             Screen.width = 1024; Screen.height = 768;
-            Screen.currentResolution = new Resolution { width = 1024, height = 768, refreshRate = 60 };
+            Screen.currentResolution = new Resolution { width = 1024, height = 768 };
             AudioSource.PlayedAtPoint.Clear();
             AudioListener.volume = 1f; AudioListener.pause = false;
             Physics.Reset();
@@ -125,8 +125,6 @@ namespace UnityEngine
             invokes.Add(new PendingInvoke { mb = mb, method = method, due = Time.time + time, repeat = repeat, order = invokeOrder++ });
         internal static void CancelInvokes(MonoBehaviour mb, string method) =>
             invokes.RemoveAll(i => ReferenceEquals(i.mb, mb) && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            invokes.Exists(i => ReferenceEquals(i.mb, mb) && (method == null || i.method == method));
 
         static void RunInvokes()
         {
@@ -210,11 +208,9 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float timeSinceLevelLoad => time - levelLoadTime;
-        internal static float levelLoadTime;
         internal static void Reset()
         {
-            time = deltaTime = fixedTime = realtimeSinceStartup = unscaledTime = unscaledDeltaTime = levelLoadTime = 0f;
+            time = deltaTime = fixedTime = realtimeSinceStartup = unscaledTime = unscaledDeltaTime = 0f;
             frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
         }
     }

@@ -6,31 +6,25 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Backspace, Tab, Clear, Return, Pause, Escape, Space, Delete,
+        None, Backspace, Tab, Return, Escape, Space,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-        F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu,
-        Mouse0, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6,
+        UpArrow, DownArrow, RightArrow, LeftArrow,
+        RightShift, LeftShift, RightControl, LeftControl,
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>();
+        static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>();
         static readonly bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
         internal static readonly HashSet<KeyCode> releaseAfterFrame = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -39,26 +33,16 @@ namespace UnityEngine
         public static Touch[] touches { get; internal set; } = new Touch[0];
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool anyKey => held.Count > 0 || mouse[0] || mouse[1] || mouse[2];
-        public static bool anyKeyDown => down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2];
-
-        public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetKey(string name) => held.Contains(ToKey(name));
         public static bool GetKeyDown(string name) => down.Contains(ToKey(name));
-        public static bool GetKeyUp(string name) => up.Contains(ToKey(name));
 
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
-        public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetButton(string name) => buttons.Contains(name);
         public static bool GetButtonDown(string name) => buttonsDown.Contains(name);
-        public static bool GetButtonUp(string name) => buttonsUp.Contains(name);
         public static bool GetMouseButton(int b) => b >= 0 && b < 3 && mouse[b];
         public static bool GetMouseButtonDown(int b) => b >= 0 && b < 3 && mouseDown[b];
         public static bool GetMouseButtonUp(int b) => b >= 0 && b < 3 && mouseUp[b];
-        public static void ResetInputAxes() { axes.Clear(); held.Clear(); }
 
         static KeyCode ToKey(string name)
         {
@@ -90,13 +74,13 @@ namespace UnityEngine
         internal static void KeyDown(KeyCode k) { if (held.Add(k)) down.Add(k); }
         internal static void KeyUp(KeyCode k) { if (held.Remove(k)) up.Add(k); }
         internal static void ButtonDown(string n) { if (buttons.Add(n)) buttonsDown.Add(n); }
-        internal static void ButtonUp(string n) { if (buttons.Remove(n)) buttonsUp.Add(n); }
+        internal static void ButtonUp(string n) { buttons.Remove(n); }
         internal static void MouseDown(int b) { if (!mouse[b]) { mouse[b] = true; mouseDown[b] = true; } }
         internal static void MouseUp(int b) { if (mouse[b]) { mouse[b] = false; mouseUp[b] = true; } }
 
         internal static void EndFrame()
         {
-            down.Clear(); up.Clear(); buttonsDown.Clear(); buttonsUp.Clear();
+            down.Clear(); up.Clear(); buttonsDown.Clear();
             for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
             var release = new List<KeyCode>(releaseAfterFrame);
             releaseAfterFrame.Clear();
@@ -104,7 +88,7 @@ namespace UnityEngine
         }
         internal static void Reset()
         {
-            held.Clear(); down.Clear(); up.Clear(); buttons.Clear(); buttonsDown.Clear(); buttonsUp.Clear();
+            held.Clear(); down.Clear(); up.Clear(); buttons.Clear(); buttonsDown.Clear();
             for (int i = 0; i < 3; i++) mouse[i] = mouseDown[i] = mouseUp[i] = false;
             releaseAfterFrame.Clear(); axes.Clear();
             mousePosition = Vector3.zero; touches = new Touch[0];
@@ -115,25 +99,21 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1024;
         public static int height { get; set; } = 768;
-        public static Resolution currentResolution { get; set; } = new Resolution { width = 1024, height = 768, refreshRate = 60 };
-        public static float dpi { get; set; } = 160f;
-        public static int sleepTimeout { get; set; }
+        public static Resolution currentResolution { get; set; } = new Resolution { width = 1024, height = 768 };
     }
 
     public enum RuntimePlatform
     {
-        OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor,
-        IPhonePlayer, Android, LinuxPlayer, WebGLPlayer,
+        OSXEditor, OSXPlayer, WindowsEditor, Android,
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -142,14 +122,8 @@ namespace UnityEngine
         public static bool isEditor { get; set; }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool isPlaying => true;
-        public static bool isLoadingLevel => pendingLevel != null;
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string persistentDataPath { get; set; } = System.IO.Path.GetTempPath();
         // Recorded for hosts: whether Quit was called, and every URL given to OpenURL.
         public static bool HasQuit { get; private set; }
-        public static readonly List<string> OpenedURLs = new List<string>();
 
         static string pendingLevel;
         static int pendingIndex;
@@ -165,7 +139,6 @@ namespace UnityEngine
             pendingIndex = index;
         }
         public static void Quit() => HasQuit = true;
-        public static void OpenURL(string url) => OpenedURLs.Add(url);
 
         internal static void RunPendingLoad()
         {
@@ -177,7 +150,6 @@ namespace UnityEngine
                 if (!go.destroyed && go.transform.parentField == null && !go.keep) Scene.DestroyNow(go);
             loadedLevelName = name;
             if (index >= 0) loadedLevel = index;
-            Time.levelLoadTime = Time.time;
             Host.LoadedLevel(name);
             foreach (var mb in Scene.behaviours.ToArray())
                 if (!mb.destroyed && mb.go.activeInHierarchy) Scene.Call(mb, "OnLevelWasLoaded", loadedLevel, true);
@@ -187,7 +159,7 @@ namespace UnityEngine
             loadedLevelName = ""; loadedLevel = 0; pendingLevel = null;
             isEditor = false; platform = RuntimePlatform.Android;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            HasQuit = false; OpenedURLs.Clear();
+            HasQuit = false;
         }
     }
 
@@ -195,16 +167,11 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
         public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
-        public static void Save() { }
         public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void SetFloat(string key, float value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value ?? "";
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
     }

@@ -14,7 +14,6 @@ namespace UnityEngine
         readonly int id = ++nextId;
 
         public virtual string name { get => objName; set => objName = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (UnityEngine." + GetType().Name + ")";
         public override bool Equals(object o) => o is Object b ? ReferenceEquals(this, b) : (o == null && !Alive(this));
         public override int GetHashCode() => id;
@@ -34,16 +33,12 @@ namespace UnityEngine
         {
             if (Alive(obj)) Scene.pendingDestroys.Add((obj, Time.time + t));
         }
-        public static void DestroyImmediate(Object obj) => Scene.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Scene.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
             if (Alive(go)) go.transform.root.gameObject.keep = true;
         }
-
-        public static Object Instantiate(Object original) => Scene.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Scene.Clone(original, position, rotation);
 
         internal virtual Object CloneAsset() => (Object)MemberwiseClone();
@@ -79,8 +74,6 @@ namespace UnityEngine
             cache[key] = found;
             return found;
         }
-
-        internal static bool Has(Component c, string name) => FindMethod(c.GetType(), name, false) != null;
 
         // Calls c.name(arg) if it has such a method; returns whether it had one. Exceptions are logged, as Unity does.
         internal static bool Call(Component c, string name, object arg = null, bool withArg = false)

@@ -5,31 +5,24 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum RigidbodyInterpolation { None, Interpolate }
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126,
+        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public float mass { get; set; } = 1f;
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
         public bool freezeRotation { get; set; }
         public RigidbodyConstraints constraints { get; set; }
         public RigidbodyInterpolation interpolation { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 p) => position = p;
         public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z), ForceMode.Force);
         public void AddForce(Vector3 force, ForceMode mode)
         {
             switch (mode)
@@ -42,17 +35,10 @@ namespace UnityEngine
         }
     }
 
-    public class PhysicMaterial : Object { }
-
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public PhysicMaterial material { get; set; }
-        public Rigidbody attachedRigidbody
-        {
-            get { for (var t = transform; t != null; t = t.parent) { var r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; }
-        }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
         // Distance along a unit ray to this collider's surface; null when missed or when the ray starts inside.
@@ -180,24 +166,18 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider { public bool convex { get; set; } }
-
     public struct RaycastHit
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public struct ContactPoint
     {
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
-        public Collider thisCollider { get; set; }
-        public Collider otherCollider { get; set; }
     }
 
     public class Collision
@@ -210,18 +190,12 @@ namespace UnityEngine
         }
         public GameObject gameObject { get; }
         public Collider collider { get; set; }
-        public Transform transform => gameObject != null ? gameObject.transform : null;
-        public Rigidbody rigidbody => gameObject != null ? gameObject.GetComponent<Rigidbody>() : null;
         public ContactPoint[] contacts { get; set; }
-        public Vector3 relativeVelocity { get; set; }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = ~0;
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         // Pairs given to IgnoreCollision (recorded only).
         public static readonly List<(Collider a, Collider b)> IgnoredPairs = new List<(Collider, Collider)>();
 
@@ -232,24 +206,13 @@ namespace UnityEngine
             if (ignore) IgnoredPairs.Add((a, b));
         }
         public static bool GetIgnoreCollision(Collider a, Collider b) => IgnoredPairs.Exists(p => (p.a == a && p.b == b) || (p.a == b && p.b == a));
-
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => Raycast(origin, direction, out _, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) => Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) => Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray.origin, ray.direction, out hit, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
         {
             var all = Cast(origin, direction, maxDistance, layerMask);
             hit = all.Count > 0 ? all[0] : default;
             return all.Count > 0;
         }
-        public static bool Linecast(Vector3 start, Vector3 end) => Linecast(start, end, out _, DefaultRaycastLayers);
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask) => Linecast(start, end, out _, layerMask);
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit) => Linecast(start, end, out hit, DefaultRaycastLayers);
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask) =>
             Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);
 
@@ -276,7 +239,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             IgnoredPairs.Clear();
-            gravity = new Vector3(0, -9.81f, 0);
         }
     }
 }
