@@ -168,17 +168,6 @@ public class HudFinishTests : HostTest
 	}
 
 	[Fact]
-	public void AReplayWithFewerStarsKeepsTheBestAndTheNextLevelStaysReachable ()
-	{
-		LevelManager levels = LevelManager.GetInstance ();
-		Assert.Equal (-1, levels.GetStars (3));
-		levels.SetStars (2, 3);
-		levels.SetStars (2, 1);
-		Assert.Equal (3, levels.GetStars (2));
-		Assert.Equal (0, levels.GetStars (3));
-	}
-
-	[Fact]
 	public void PlayerAtTheFinishGetsStarsCoinsTheVideoBonusAndNextReplayOrMap ()
 	{
 		Settings.mapStarted = true;

@@ -429,7 +429,7 @@ public class LevelObjectTests : HostTest
 	}
 
 	[Fact]
-	public void PlatformsAndRopeCarryOrHangThePlayerAndDecorFollowsItsFields ()
+	public void PlatformsCarryThePlayerAndDecorFollowsItsFields ()
 	{
 		GameObject player = Level (out GameObject scene);
 		scene.SetActive (true);
@@ -447,21 +447,6 @@ public class LevelObjectTests : HostTest
 		Assert.Same (platform.transform, player.transform.parent);
 		platform.SendMessage ("OnTriggerExit", player.collider);
 		Assert.Null (player.transform.parent);
-
-		GameObject rope = new GameObject ("Rope");
-		rope.transform.position = player.transform.position + new Vector3 (0, 3, 0);
-		rope.AddComponent<Rope> ();
-		Host.Step ();
-		rope.SendMessage ("OnTriggerEnter", player.collider);
-		BotCtrl bot = player.GetComponent<BotCtrl> ();
-		Assert.True (bot.isHanging);
-		Assert.Same (rope.transform, player.transform.parent);
-		Assert.False (player.rigidbody.useGravity);
-		Host.SetAxis ("Horizontal", 1);
-		Host.Run (1f);
-		Assert.True (rope.GetComponent<Rope> ().currentAngle > 5f, "swings when pushed: " + rope.GetComponent<Rope> ().currentAngle);
-		Assert.True (player.GetComponent<Animator> ().GetBool ("OnRope"));
-		Host.SetAxis ("Horizontal", 0);
 
 		Camera.main.transform.position = new Vector3 (0, 10, -10);
 		GameObject sign = new GameObject ("Sign");

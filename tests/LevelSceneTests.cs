@@ -113,7 +113,7 @@ public class LevelSceneTests : HostTest
 		GameObject closing = new GameObject ("intro");
 		closing.SetActive (false);
 		HrotorgScene scene = Level<HrotorgScene> (s => { s.intro = closing; s.introLength = 5f; });
-		Registry.levelFinished = true;          // the boss is beaten
+		new GameObject ("finish").AddComponent<FinishTrigger> ().Execute ();   // the boss is beaten
 		Host.Run (1f);
 		scene.LoadMenu ();                      // the finish panel's Map
 		Assert.True (closing.activeSelf);

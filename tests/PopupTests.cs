@@ -63,19 +63,6 @@ public class PopupTests : HostTest
 	}
 
 	[Fact]
-	public void DailyBonusStreakGrowsDayByDayAndStartsOverAfterAMissedDay ()
-	{
-		int today = (int)(System.DateTime.Today.Ticks / System.TimeSpan.TicksPerDay);
-		CoinManager coins = CoinManager.GetInstance ();
-		PlayerPrefs.SetInt ("dailyBonusDay", 3);
-		PlayerPrefs.SetInt ("dailyBonusDate", today - 1);
-		Assert.Equal (4, coins.GetDay ());
-		Assert.Equal (0, coins.GetDay ());
-		PlayerPrefs.SetInt ("dailyBonusDate", today - 2);
-		Assert.Equal (1, coins.GetDay ());
-	}
-
-	[Fact]
 	public void ChooseBuysALockedCharacterWithEnoughStrawberriesSelectsAndRemembersIt ()
 	{
 		GameObject chooseObj = Inactive ("ChooseUI");

@@ -664,8 +664,7 @@ public class UIControls : MonoBehaviour {
 			}
 		}
 
-		// Moves the quality marker to match the stored Registry.currentQuality, which the settings
-		// panel starts from.
+		// Moves the quality marker to match the stored Registry.currentQuality.
 		SetQualityButton();
 		lastQualitySettings = currentQuality = Registry.currentQuality;
 		

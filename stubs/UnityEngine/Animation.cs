@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
-        readonly Dictionary<int, AnimatorStateInfo> current = new Dictionary<int, AnimatorStateInfo>(), next = new Dictionary<int, AnimatorStateInfo>();
+        readonly Dictionary<int, AnimatorStateInfo> current = new Dictionary<int, AnimatorStateInfo>();
         public int layerCount { get; set; } = 1;
         public float speed { get; set; } = 1f;
 
@@ -25,7 +25,9 @@ namespace UnityEngine
         public void SetLayerWeight(int layer, float weight) => weights[layer] = weight;
         public float GetLayerWeight(int layer) => weights.TryGetValue(layer, out var w) ? w : (layer == 0 ? 1f : 0f);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => current.TryGetValue(layer, out var s) ? s : default;
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => next.TryGetValue(layer, out var s) ? s : default;
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => default;
+        // Host: the state the animator is in on a layer (what GetCurrentAnimatorStateInfo(layer).IsName sees).
+        public void SetCurrentState(int layer, string name) => current[layer] = new AnimatorStateInfo { stateName = name };
     }
 
     public class AnimationClip : Object

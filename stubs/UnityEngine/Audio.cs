@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         // Clips given to PlayClipAtPoint, in order (for hosts).
         public static readonly List<AudioClip> PlayedAtPoint = new List<AudioClip>();
-        // Clips given to this source's PlayOneShot, in order (for hosts).
-        public readonly List<AudioClip> PlayedOneShots = new List<AudioClip>();
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
@@ -22,7 +20,7 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; time = 0f; }
         public void Stop() { isPlaying = false; time = 0f; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) => PlayedOneShots.Add(clip);
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayedAtPoint.Add(clip);
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) => PlayedAtPoint.Add(clip);
     }

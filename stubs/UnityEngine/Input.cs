@@ -122,8 +122,6 @@ namespace UnityEngine
         public static bool isEditor { get; set; }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        // Recorded for hosts: whether Quit was called, and every URL given to OpenURL.
-        public static bool HasQuit { get; private set; }
 
         static string pendingLevel;
         static int pendingIndex;
@@ -138,7 +136,7 @@ namespace UnityEngine
             pendingLevel = Host.Levels != null && index >= 0 && index < Host.Levels.Length ? Host.Levels[index] : "";
             pendingIndex = index;
         }
-        public static void Quit() => HasQuit = true;
+        public static void Quit() { }
 
         internal static void RunPendingLoad()
         {
@@ -159,7 +157,6 @@ namespace UnityEngine
             loadedLevelName = ""; loadedLevel = 0; pendingLevel = null;
             isEditor = false; platform = RuntimePlatform.Android;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            HasQuit = false;
         }
     }
 

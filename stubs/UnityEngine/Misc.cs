@@ -14,16 +14,11 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
-    public class Shader : Object
-    {
-    }
-
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public Material() { }
-        public Material(Material source) { if (source != null) { name = source.name; shader = source.shader; foreach (var p in source.props) props[p.Key] = p.Value; } }
-        public Shader shader { get; set; }
+        public Material(Material source) { if (source != null) { name = source.name; foreach (var p in source.props) props[p.Key] = p.Value; } }
         internal override Object CloneAsset() => new Material(this);
     }
 

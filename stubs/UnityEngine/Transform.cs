@@ -15,7 +15,7 @@ namespace UnityEngine
 
         // ---------- hierarchy ----------
         public Transform parent { get => parentField; set => SetParent(value, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        internal void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentField) return;
             for (var t = p; t != null; t = t.parentField) if (t == this) return;
