@@ -48,10 +48,10 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
 
-        public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time, -1f);
+        public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
     }
 
     public class YieldInstruction { }
@@ -60,9 +60,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
-        internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
-        internal object wait;
+        internal float due;
         internal int frame;
         internal bool done;
     }

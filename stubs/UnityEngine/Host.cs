@@ -13,7 +13,7 @@ namespace UnityEngine
         // Exceptions thrown by game code inside messages, Invoke and coroutines (logged, then the frame goes on, as in Unity).
         public static readonly List<Exception> Errors = new List<Exception>();
 
-        class PendingInvoke { public MonoBehaviour mb; public string method; public float due, repeat; public long order; }
+        class PendingInvoke { public MonoBehaviour mb; public string method; public float due; public long order; }
         static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static long invokeOrder;
@@ -74,7 +74,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.unscaledDeltaTime = dt;
-            Time.unscaledTime += dt;
             Time.realtimeSinceStartup += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -91,7 +90,6 @@ namespace UnityEngine
             while (fixedAccum >= Time.fixedDeltaTime - 1e-6)
             {
                 fixedAccum -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
             }
@@ -121,8 +119,8 @@ namespace UnityEngine
         internal static void LoadedLevel(string name) => LevelLoaded?.Invoke(name);
 
         // ---------- Invoke ----------
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat) =>
-            invokes.Add(new PendingInvoke { mb = mb, method = method, due = Time.time + time, repeat = repeat, order = invokeOrder++ });
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time) =>
+            invokes.Add(new PendingInvoke { mb = mb, method = method, due = Time.time + time, order = invokeOrder++ });
         internal static void CancelInvokes(MonoBehaviour mb, string method) =>
             invokes.RemoveAll(i => ReferenceEquals(i.mb, mb) && (method == null || i.method == method));
 
@@ -133,15 +131,15 @@ namespace UnityEngine
             foreach (var inv in due)
             {
                 if (!invokes.Contains(inv)) continue;
-                if (inv.repeat > 0f) inv.due += inv.repeat; else invokes.Remove(inv);
-                if (inv.mb.destroyed || !inv.mb.go.activeInHierarchy) { invokes.Remove(inv); continue; }
+                invokes.Remove(inv);
+                if (inv.mb.destroyed || !inv.mb.go.activeInHierarchy) continue;
                 if (!Scene.Call(inv.mb, inv.method))
                     Debug.LogError("Trying to Invoke method: " + inv.mb.GetType().Name + "." + inv.method + " couldn't be called.");
             }
         }
 
-        // ---------- coroutines ----------
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        // ---------- coroutines (yield return null, or a WaitForSeconds in scaled time) ----------
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (routine == null) return null;
             if (mb.destroyed || !mb.go.activeInHierarchy)
@@ -149,38 +147,27 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, routine = routine, methodName = methodName };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = mb, routine = routine };
             coroutines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, string methodName) =>
-            StopCoroutine(c => ReferenceEquals(c.owner, mb) && (methodName == null || c.methodName == methodName));
-        internal static void StopCoroutine(Predicate<Coroutine> match)
+        internal static void StopCoroutines(MonoBehaviour mb)
         {
-            foreach (var c in coroutines) if (match(c)) c.done = true;
-            coroutines.RemoveAll(match);
+            foreach (var c in coroutines) if (ReferenceEquals(c.owner, mb)) c.done = true;
+            coroutines.RemoveAll(c => ReferenceEquals(c.owner, mb));
         }
 
         static void Advance(Coroutine co)
         {
-            while (!co.done)
-            {
-                if (co.stack.Count == 0) { Finish(co); return; }
-                var e = co.stack.Peek();
-                bool moved;
-                try { moved = e.MoveNext(); }
-                catch (Exception ex) { Report(ex); Finish(co); return; }
-                if (co.done) return;
-                if (!moved) { co.stack.Pop(); continue; }
-                var y = e.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                co.wait = y is WaitForSeconds w ? (object)(Time.time + w.seconds) : y;
-                co.frame = Time.frameCount;
-                return;
-            }
+            bool moved;
+            try { moved = co.routine.MoveNext(); }
+            catch (Exception ex) { Report(ex); Finish(co); return; }
+            if (co.done) return;
+            if (!moved) { Finish(co); return; }
+            co.due = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : Time.time;
+            co.frame = Time.frameCount;
         }
         static void Finish(Coroutine co) { co.done = true; coroutines.Remove(co); }
 
@@ -190,9 +177,7 @@ namespace UnityEngine
             {
                 if (co.done) continue;
                 if (co.owner.destroyed || !co.owner.go.activeInHierarchy) { Finish(co); continue; }
-                if (co.frame >= Time.frameCount) continue;
-                bool ready = co.wait is float due ? Time.time >= due : co.wait is Coroutine other ? other.done : true;
-                if (ready) Advance(co);
+                if (co.frame < Time.frameCount && Time.time >= co.due) Advance(co);
             }
         }
     }
@@ -202,15 +187,13 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         internal static void Reset()
         {
-            time = deltaTime = fixedTime = realtimeSinceStartup = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTime = realtimeSinceStartup = unscaledDeltaTime = 0f;
             frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
         }
     }

@@ -6,11 +6,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow,
-        RightShift, LeftShift, RightControl, LeftControl,
+        None, Escape, C, L, M, O, P, UpArrow, DownArrow, RightArrow, LeftArrow,
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -23,7 +19,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>();
         static readonly bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
         internal static readonly HashSet<KeyCode> releaseAfterFrame = new HashSet<KeyCode>();
@@ -53,26 +49,12 @@ namespace UnityEngine
                 case "up": return KeyCode.UpArrow;
                 case "down": return KeyCode.DownArrow;
                 case "escape": return KeyCode.Escape;
-                case "space": return KeyCode.Space;
-                case "return": case "enter": return KeyCode.Return;
-                case "backspace": return KeyCode.Backspace;
-                case "tab": return KeyCode.Tab;
-                case "left shift": return KeyCode.LeftShift;
-                case "right shift": return KeyCode.RightShift;
-                case "left ctrl": return KeyCode.LeftControl;
-                case "right ctrl": return KeyCode.RightControl;
-            }
-            if (name != null && name.Length == 1)
-            {
-                char c = char.ToUpperInvariant(name[0]);
-                if (c >= 'A' && c <= 'Z') return KeyCode.A + (c - 'A');
-                if (c >= '0' && c <= '9') return KeyCode.Alpha0 + (c - '0');
             }
             throw new ArgumentException("Input Key named: " + name + " is unknown");
         }
 
         internal static void KeyDown(KeyCode k) { if (held.Add(k)) down.Add(k); }
-        internal static void KeyUp(KeyCode k) { if (held.Remove(k)) up.Add(k); }
+        internal static void KeyUp(KeyCode k) => held.Remove(k);
         internal static void ButtonDown(string n) { if (buttons.Add(n)) buttonsDown.Add(n); }
         internal static void ButtonUp(string n) { buttons.Remove(n); }
         internal static void MouseDown(int b) { if (!mouse[b]) { mouse[b] = true; mouseDown[b] = true; } }
@@ -80,7 +62,7 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            down.Clear(); up.Clear(); buttonsDown.Clear();
+            down.Clear(); buttonsDown.Clear();
             for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
             var release = new List<KeyCode>(releaseAfterFrame);
             releaseAfterFrame.Clear();
@@ -88,7 +70,7 @@ namespace UnityEngine
         }
         internal static void Reset()
         {
-            held.Clear(); down.Clear(); up.Clear(); buttons.Clear(); buttonsDown.Clear();
+            held.Clear(); down.Clear(); buttons.Clear(); buttonsDown.Clear();
             for (int i = 0; i < 3; i++) mouse[i] = mouseDown[i] = mouseUp[i] = false;
             releaseAfterFrame.Clear(); axes.Clear();
             mousePosition = Vector3.zero; touches = new Touch[0];

@@ -134,7 +134,7 @@ namespace UnityEngine
             foreach (var c in go.comps.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed && mb.awoken && mb.enabledField)
                 {
-                    Host.StopCoroutines(mb, null);
+                    Host.StopCoroutines(mb);
                     Call(mb, "OnDisable");
                 }
         }
@@ -163,7 +163,7 @@ namespace UnityEngine
         static void Forget(Component c)
         {
             c.destroyed = true;
-            if (c is MonoBehaviour mb) { behaviours.Remove(mb); Host.CancelInvokes(mb, null); Host.StopCoroutines(mb, null); }
+            if (c is MonoBehaviour mb) { behaviours.Remove(mb); Host.CancelInvokes(mb, null); Host.StopCoroutines(mb); }
         }
 
         static void DestroyObject(GameObject root)
