@@ -40,6 +40,27 @@ public abstract class HostTest : IDisposable
 		Host.Reset ();
 	}
 
+	/// What every level scene holds: the main camera with CameraController, the player on the X lane
+	/// (BotCtrl, Inventory; inactive: the Registry activates the chosen player) and the Registry with
+	/// its coin prefab. The Registry is returned inactive, so a test can finish the scene before it loads.
+	protected static Registry LevelCore ()
+	{
+		GameObject cam = new GameObject ("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera> ();
+		cam.AddComponent<CameraController> ();
+		GameObject player = Inactive ("Player");
+		player.tag = "Player";
+		player.AddComponent<BotCtrl> ().moveAxis = "X";
+		player.AddComponent<Inventory> ();
+		GameObject coin = Inactive ("Coin");
+		coin.AddComponent<Coin> ();
+		Registry registry = Inactive ("Registry").AddComponent<Registry> ();
+		registry.players [0] = player;
+		registry.coinPrefab = coin;
+		return registry;
+	}
+
 	/// An object as a scene holds it before it loads: inactive, so fields can be set before Awake.
 	protected static GameObject Inactive (string name, Transform parent = null)
 	{

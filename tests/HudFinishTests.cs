@@ -34,17 +34,7 @@ public class HudFinishTests : HostTest
 	{
 		Application.LoadLevel (scene);
 		Host.Step ();
-		GameObject cam = new GameObject ("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera> ();
-		cam.AddComponent<CameraController> ();
-		GameObject player = Inactive ("Player");
-		player.AddComponent<BotCtrl> ();
-		Registry registry = Inactive ("Registry").AddComponent<Registry> ();
-		registry.players [0] = player;
-		registry.coinPrefab = Inactive ("Coin");
-		registry.coinPrefab.AddComponent<Coin> ();
-		registry.gameObject.SetActive (true);
+		LevelCore ().gameObject.SetActive (true);
 		GameObject go = Inactive ("Controls");
 		go.tag = "Controls";
 		UIControls hud = go.AddComponent<UIControls> ();

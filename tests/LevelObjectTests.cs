@@ -8,29 +8,15 @@ public class LevelObjectTests : HostTest
 	/// A level as its scene holds it: camera, player, the Registry, and the scene object (inactive, to be filled).
 	static GameObject Level (out GameObject scene)
 	{
-		GameObject camera = new GameObject ("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera> ();
-		camera.AddComponent<CameraController> ();
-		GameObject player = Inactive ("Player");
-		player.tag = "Player";
-		player.AddComponent<Rigidbody> ();
-		player.AddComponent<CapsuleCollider> ();
-		player.AddComponent<Animator> ();
-		player.AddComponent<Inventory> ();
-		player.AddComponent<BotCtrl> ().moveAxis = "X";
-		GameObject coin = new GameObject ("strawberry");              // the prefab, out of the way
+		Registry registry = LevelCore ();
+		GameObject coin = registry.coinPrefab;                       // the prefab, out of the way
 		coin.transform.position = new Vector3 (0, -100, 0);
 		coin.AddComponent<SphereCollider> ().isTrigger = true;
-		coin.AddComponent<Coin> ();
-		GameObject registry = Inactive ("Registry");
-		Registry reg = registry.AddComponent<Registry> ();
-		reg.players [0] = player;
-		reg.coinPrefab = coin;
+		coin.SetActive (true);
 		scene = Inactive ("Scene");
 		scene.tag = "Scene";
-		registry.SetActive (true);
-		return player;
+		registry.gameObject.SetActive (true);
+		return registry.players [0];
 	}
 
 	static GameObject Body (string name, Vector3 position)
@@ -393,7 +379,7 @@ public class LevelObjectTests : HostTest
 		Coin.OnStrawberryCollected += () => strawberries++;
 		Coin.OnGemCollected += () => gems++;
 		Host.Step ();
-		GameObject coin = GameObject.Find ("strawberry(Clone)");
+		GameObject coin = GameObject.Find ("Coin(Clone)");
 		Assert.Equal (1, Registry.totalScore);
 
 		coin.SendMessage ("OnTriggerEnter", player.collider);

@@ -11,18 +11,7 @@ public class LevelSceneTests : HostTest
 	// scene controller (tagged "Scene", with its music), loaded after setUp has set the controller's fields.
 	static T Level<T> (Action<T> setUp = null) where T : BaseScene
 	{
-		GameObject cam = new GameObject ("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera> ();
-		cam.AddComponent<CameraController> ();
-		GameObject player = Inactive ("Player");
-		player.AddComponent<BotCtrl> ().moveAxis = "X";
-		player.AddComponent<Inventory> ();
-		GameObject coin = Inactive ("Coin");
-		coin.AddComponent<Coin> ();
-		Registry registry = Inactive ("Registry").AddComponent<Registry> ();
-		registry.players [0] = player;
-		registry.coinPrefab = coin;
+		Registry registry = LevelCore ();
 		GameObject scene = Inactive ("Scene");
 		scene.tag = "Scene";
 		scene.AddComponent<AudioSource> ().volume = 0.8f;

@@ -8,20 +8,10 @@ public class PlayerTests : HostTest
 	// A level as the scene holds it: the main camera with CameraController, a floor, the player and the Registry.
 	static BotCtrl Level ()
 	{
-		GameObject cam = new GameObject ("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera> ();
-		cam.AddComponent<CameraController> ();
+		Registry registry = LevelCore ();
 		Box ("Floor", new Vector3 (0, -0.5f, 0), new Vector3 (100, 1, 100));
-		GameObject player = Inactive ("Player");
-		player.transform.eulerAngles = new Vector3 (0, 90, 0);     // facing along its lane, +X
-		BotCtrl bot = player.AddComponent<BotCtrl> ();
-		bot.moveAxis = "X";
-		GameObject coin = Inactive ("Coin");
-		coin.AddComponent<Coin> ();
-		Registry registry = Inactive ("Registry").AddComponent<Registry> ();
-		registry.players [0] = player;
-		registry.coinPrefab = coin;
+		BotCtrl bot = registry.players [0].GetComponent<BotCtrl> ();
+		bot.transform.eulerAngles = new Vector3 (0, 90, 0);     // facing along its lane, +X
 		registry.gameObject.SetActive (true);
 		Host.Step ();
 		return bot;

@@ -8,24 +8,14 @@ public class TriggerTests : HostTest
 	// A level as the scene holds it: the main camera, the player, the Registry (and a "Scene" object, when given).
 	static GameObject Level (GameObject scene = null)
 	{
-		GameObject cam = new GameObject ("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera> ();
-		cam.AddComponent<CameraController> ();
-		GameObject player = Inactive ("Player");
-		player.tag = "Player";
-		player.AddComponent<BotCtrl> ();
-		player.AddComponent<Inventory> ();
-		Registry registry = Inactive<Registry> ("Registry");
-		registry.players [0] = player;
-		registry.coinPrefab = Inactive<Coin> ("Coin").gameObject;
+		Registry registry = LevelCore ();
 		if (scene != null) {
 			scene.tag = "Scene";
 			scene.SetActive (true);
 		}
 		registry.gameObject.SetActive (true);
 		Host.Step ();
-		return player;
+		return registry.players [0];
 	}
 
 	static T Inactive<T> (string name) where T : Component
