@@ -61,6 +61,16 @@ public abstract class HostTest : IDisposable
 		return registry;
 	}
 
+	/// A tap on the on-screen button of that name (the scene's, or one made for it): pressed in one
+	/// frame, released in the next.
+	protected static void Click (string vcName)
+	{
+		VCButtonBase button = VCButtonBase.GetInstance (vcName) ?? new GameObject (vcName).AddComponent<VCButtonBase> ();
+		button.Press ();
+		button.Release ();
+		Host.Step (2);
+	}
+
 	/// An object as a scene holds it before it loads: inactive, so fields can be set before Awake.
 	protected static GameObject Inactive (string name, Transform parent = null)
 	{

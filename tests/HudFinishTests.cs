@@ -22,13 +22,6 @@ public class HudFinishTests : HostTest
 		Host.Step (2);
 	}
 
-	static void Tap (string name)
-	{
-		VCButtonBase.GetInstance (name).Press ();
-		VCButtonBase.GetInstance (name).Release ();
-		Host.Step (2);
-	}
-
 	// The scene "levelNN" loaded, its player, and the HUD object "Controls" with its widgets.
 	static UIControls Level (string scene)
 	{
@@ -180,13 +173,13 @@ public class HudFinishTests : HostTest
 		Assert.Equal (3, LevelManager.GetInstance ().GetStars (8));
 		Assert.Equal (0, LevelManager.GetInstance ().GetStars (9));
 
-		Tap ("DoublePrizeB");                 // the rewarded video plays and pays 20 %
+		Click ("DoublePrizeB");                 // the rewarded video plays and pays 20 %
 		Host.Run (3f);
 		Assert.Equal (20, CoinManager.GetInstance ().GetTotalCoins ());
 		Assert.True (GameObject.Find ("DoublePrizeCollected") != null);
 		Assert.Equal ("+20", GameObject.Find ("coins-lbl").GetComponent<UILabel> ().text);
 
-		Tap ("NextB");
+		Click ("NextB");
 		Assert.Equal (9, Settings.nextLevelNr);
 		Assert.Equal ("menu02", Application.loadedLevelName);
 
@@ -195,7 +188,7 @@ public class HudFinishTests : HostTest
 			foreach (string button in new [] { "ReplayB", "MapB" }) {
 				FinishLine ("level30").ExecuteCommand ("Execute");   // as the boss's end does
 				Host.Run (5f);
-				Tap (button);
+				Click (button);
 				Assert.Equal (button == "ReplayB" ? "level30" : "menu02", Application.loadedLevelName);
 			}
 		} finally {

@@ -35,14 +35,6 @@ public class MapTests : HostTest
 		return map;
 	}
 
-	static void Tap (string vcButton)
-	{
-		VCButtonBase button = VCButtonBase.GetInstance (vcButton) ?? new GameObject (vcButton).AddComponent<VCButtonBase> ();
-		button.Press ();
-		button.Release ();
-		Host.Step (2);
-	}
-
 	static UISprite Sprite (string path)
 	{
 		return GameObject.Find (path).GetComponent<UISprite> ();
@@ -127,20 +119,20 @@ public class MapTests : HostTest
 		Assert.Equal (1f, Sprite ("lvl03/lock").alpha);
 		Assert.Equal ("basket", Sprite ("lvl04/up").spriteName);
 
-		Tap ("lvl04");
+		Click ("lvl04");
 		Assert.Equal (4, storeAsked);
-		Tap ("lvl03");
+		Click ("lvl03");
 		Host.Run (1.2f);
 		Assert.Equal (new Vector3 (-300, -150, 0), map.mapBG.transform.localPosition);
 		Assert.Equal (3, unlockAsked);
 		Settings.popupActive = false;    // the unlock popup closes
-		Tap ("CartB");
+		Click ("CartB");
 		Assert.Equal (0, storeAsked);
-		Tap ("ParentsB");
+		Click ("ParentsB");
 		Assert.True (Settings.forParentsActive);
 		Settings.forParentsActive = false;
 
-		Tap ("lvl02");
+		Click ("lvl02");
 		Host.Run (4f);
 		Assert.Equal ("interstitial", Assert.Single (PSDKAdMob.Shown));
 		Assert.Equal ("level02", Application.loadedLevelName);
@@ -218,7 +210,7 @@ public class MapTests : HostTest
 		choose.unlockPanel.AddComponent<UIAnchor> ();
 		ui.SetActive (true);
 		Host.Run (1.5f);
-		Tap ("Choose");
+		Click ("Choose");
 		Assert.True (Settings.popupActive);
 
 		Host.Press (KeyCode.Escape);

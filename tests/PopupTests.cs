@@ -5,14 +5,6 @@ using Xunit;
 
 public class PopupTests : HostTest
 {
-	static void Click (string vcName)
-	{
-		VCButtonBase b = VCButtonBase.GetInstance (vcName) ?? new GameObject (vcName).AddComponent<VCButtonBase> ();
-		b.Press ();
-		b.Release ();
-		Host.Step (2);
-	}
-
 	static T With<T> (string name) where T : Component
 	{
 		return new GameObject (name).AddComponent<T> ();

@@ -29,13 +29,6 @@ public class StoreTests : HostTest
 		return vc;
 	}
 
-	static void Click (string vcName)
-	{
-		VCButtonBase vc = VCButtonBase.GetInstance (vcName);
-		vc.Press ();
-		vc.Release ();
-		Host.Step (2);
-	}
 
 	static GameObject Go (string path)
 	{
