@@ -299,9 +299,10 @@ public class LevelObjectTests : HostTest
 			targets [i].AddComponent<BoxCollider> ().isTrigger = true;
 			targets [i].SetActive (true);
 		}
+		PlatformMotion second = Inactive ("Platform2").AddComponent<PlatformMotion> ();
 		GameObject settings = Inactive ("BabyGameSettings");
 		BabyGameInit init = settings.AddComponent<BabyGameInit> ();
-		init.platforms = new [] { motion };
+		init.platforms = new [] { motion, second };
 		init.platformTypes [0] = 4;
 		init.platformSpeed [0] = 2;
 		GameObject hud = Inactive ("HUD");
@@ -313,6 +314,10 @@ public class LevelObjectTests : HostTest
 		controls.timeLabel = new GameObject ("time-lbl");
 		controls.scoreLabel.AddComponent<UILabel> ();
 		controls.timeLabel.AddComponent<UILabel> ();
+		controls.platformsLabel = new GameObject ("platforms-lbl");
+		controls.platformsLabel.AddComponent<UILabel> ();
+		controls.sizeLabel [0] = new GameObject ("size1-lbl");
+		controls.sizeLabel [0].AddComponent<UILabel> ();
 		GameObject finishPanel = new GameObject ("Finish (C)");
 		finishPanel.AddComponent<UIAnchor> ();
 		GameObject[] stars = { new GameObject ("flag-star"), new GameObject ("diamond-star"), new GameObject ("collectibles-star") };
@@ -334,6 +339,11 @@ public class LevelObjectTests : HostTest
 		Assert.Equal (4, motion.movementType);
 		Assert.True (platform.transform.position.x > 0.8f, "moves at the panel's speed: " + platform.transform.position);
 		Assert.True (targets [0].activeSelf && !targets [1].activeSelf);
+		for (int i = 0; i < 3; i++)
+			Click ("SubPlatformsBtn");      // the panel: one platform in play, of size 2
+		Click ("AddSize1Btn");
+		Assert.True (platform.activeSelf && !second.gameObject.activeSelf);
+		Assert.Equal (new Vector3 (2, 2, 2), platform.transform.localScale);
 
 		Host.ButtonDown ("Fire1");
 		Host.Step ();

@@ -111,8 +111,11 @@ public class LevelSceneTests : HostTest
 		BackToTheMap (scene.gameObject);
 	}
 
-	[Fact]
-	public void RegistrySetsUpTheActivePlayerTheCameraTheCoinsAndTheCheckpoints ()
+	// The chosen character plays; one the level doesn't hold (4 to choose from, 3 slots) falls back to player 0.
+	[Theory]
+	[InlineData (1, 1)]
+	[InlineData (3, 0)]
+	public void RegistrySetsUpTheActivePlayerTheCameraTheCoinsAndTheCheckpoints (int chosen, int plays)
 	{
 		GameObject cam = new GameObject ("Main Camera");
 		cam.tag = "MainCamera";
@@ -121,15 +124,17 @@ public class LevelSceneTests : HostTest
 		GameObject scene = Inactive ("Scene");
 		scene.tag = "Scene";
 		scene.AddComponent<PlayerPosInMiskas> ();
+		scene.AddComponent<SceneInput> ();
 		GameObject[] rows = { new GameObject ("row1"), new GameObject ("row2") };
 		for (int i = 0; i < 2; i++) {
 			GameObject guide = new GameObject ("guide");
 			guide.transform.parent = rows [i].transform;
 			guide.tag = "coin_guide";
 			guide.transform.position = new Vector3 (5 * i, 1, 0);
-			guide.AddComponent<CoinGuide> ().axis = (CoinGuide.axisEnum) i;
+			CoinGuide guideData = guide.AddComponent<CoinGuide> ();
+			guideData.axis = (CoinGuide.axisEnum) i;
+			guideData.positiveDirection = i == 0;
 		}
-		rows [1].GetComponentInChildren<CoinGuide> ().positiveDirection = false;
 		GameObject coin = new GameObject ("Coin");    // the prefab
 		coin.AddComponent<Coin> ();
 		coin.transform.position = new Vector3 (0, -100, 0);
@@ -139,16 +144,17 @@ public class LevelSceneTests : HostTest
 			registry.players [i].AddComponent<BotCtrl> ().moveAxis = "X";
 		}
 		registry.coinPrefab = coin;
-		Registry.active_player_id = 1;
+		Registry.active_player_id = chosen;
 		scene.SetActive (true);
 		registry.gameObject.SetActive (true);
 		Host.Step ();
 
-		Assert.Same (registry.players [1], Registry.player);
+		Assert.Same (registry.players [plays], Registry.player);
 		Assert.True (Registry.player.activeSelf);
-		Assert.False (registry.players [0].activeSelf);
+		Assert.False (registry.players [1 - plays].activeSelf);
 		Assert.Same (Registry.player, follow.target);
-		Assert.Equal (1, Registry.player.GetComponent<BotCtrl> ().id);
+		Assert.Same (Registry.player, scene.GetComponent<SceneInput> ().player);
+		Assert.Equal (plays, Registry.player.GetComponent<BotCtrl> ().id);
 
 		Assert.Equal (2, Registry.totalScore);
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("coin_guide"));

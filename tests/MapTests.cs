@@ -162,6 +162,15 @@ public class MapTests : HostTest
 		Host.Run (1.5f);
 		Assert.InRange (released, 50f, 100 * 1.5f / map.scaleFactor);    // follows the finger, 1.5x on screen
 		Assert.True (bg.localPosition.y - start > released + 100, "flicked on: " + (bg.localPosition.y - start));
+
+		Vector3 before = bg.localPosition;    // a quick tap after the drag leaves the map where it is
+		Host.SetTouches (new Touch { position = new Vector2 (500, 300), phase = TouchPhase.Began });
+		Host.Step ();
+		Host.SetTouches (new Touch { position = new Vector2 (500, 300), phase = TouchPhase.Ended });
+		Host.Step ();
+		Host.SetTouches ();
+		Host.Run (1.5f);
+		Assert.Equal (before, bg.localPosition);
 		Assert.Empty (Host.Errors);
 	}
 

@@ -260,6 +260,13 @@ public class PlayerTests : HostTest
 		Host.Run (0.8f);
 		Assert.Equal (new Vector3 (10, 2, 0), bot.transform.position);
 		Assert.True (bot.tag == "Player" && body.enabled && !bot.collider.isTrigger && bot.rigidbody.useGravity);
+
+		change.relativePosition = true;    // a zone that moves the player by newPosition from where it is
+		change.newPosition = new Vector3 (0, 3, 0);
+		zone.SendMessage ("OnTriggerEnter", bot.collider);
+		Host.Run (1.3f);
+		Assert.Equal (new Vector3 (10, 5, 0), bot.transform.position);
+		Assert.True (bot.tag == "Player" && body.enabled && !bot.collider.isTrigger && bot.rigidbody.useGravity);
 		Assert.Empty (Host.Errors);
 	}
 

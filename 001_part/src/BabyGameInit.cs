@@ -4,7 +4,8 @@ using UnityEngine;
 // to its platforms, and the end of a game: BabyGameSettings.doFinish becomes gameFinished after finishDelay.
 public class BabyGameInit : MonoBehaviour {
 
-	// per platform, index 0..3: movement type 1..5, speed (below 0 the other way), targets 1..2
+	// per platform, index 0..3: movement type 1..5, speed (below 0 the other way), size 1..2 (its scale;
+	// its targets are its children); platforms past BabyGameSettings.platformsCount are out of play
 	public int[] platformTypes = new int[] {1, 1, 1, 1};
 	public int[] platformSpeed = new int[] {1, 1, 1, 1};
 	public int[] platformTarget = new int[] {1, 1, 1, 1};
@@ -25,6 +26,8 @@ public class BabyGameInit : MonoBehaviour {
 		for (int i = 0; i < platforms.Length; i++) {
 			platforms[i].movementType = platformTypes[i];
 			platforms[i].speed = platformSpeed[i];
+			platforms[i].transform.localScale = Vector3.one * platformTarget[i];
+			platforms[i].gameObject.SetActive(i < BabyGameSettings.platformsCount);
 		}
 
 		if (!BabyGameSettings.doFinish) {

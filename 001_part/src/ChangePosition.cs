@@ -32,7 +32,10 @@ public class ChangePosition : MonoBehaviour {
 		if (CheckTarget (lgo)) {
 			if (relativePosition) {
 				if (tweenTarget && lgo.tag == "Player") {
+					tmp_go = lgo;
 					DisablePlayer (lgo);
+					LeanTween.move ( lgo , lgo.transform.position + newPosition , tweenTime , optional );
+					Invoke("FinishedTweening" , tweenTime + DELAY_TIME_AFTER_TWEEN);
 				} else {
 					lgo.transform.position = new Vector3(lgo.transform.position.x + newPosition.x , lgo.transform.position.y + newPosition.y , lgo.transform.position.z + newPosition.z);
 				}

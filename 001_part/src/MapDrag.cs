@@ -142,6 +142,7 @@ public class MapDrag : MonoBehaviour {
 	
 	private void StartDrag () {
 		dragging = true;
+		newPosition = Vector2.zero;
 		MapSettings.dragTime = 0;
 		
 		if (mapBG) {

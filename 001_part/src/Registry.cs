@@ -147,7 +147,7 @@ void Start () {
 	scene = GameObject.FindWithTag("Scene");
 	if (scene){
 		if (scene.GetComponent<SceneInput>()){
-			scene.GetComponent<SceneInput>().player = players[activePlayerId];
+			scene.GetComponent<SceneInput>().player = player;
 		}
 		Debug.Log("Registry.scene = "+scene.name);
 	
