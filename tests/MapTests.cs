@@ -177,20 +177,30 @@ public class MapTests : HostTest
 	[Fact]
 	public void ProgressIsSavedAndLoadedTheDebugResetClearsItAndDebugButtonsLoadScenes ()
 	{
-		Registry.levelStars [2] = 3;
-		Registry.levelLocked [4] = 1;
-		SaveManager.SaveData ();
-		Registry.levelStars [2] = Registry.levelLocked [4] = 0;
-		SaveManager.LoadData ();
-		Assert.Equal (3, Registry.levelStars [2]);
-		Assert.Equal (1, Registry.levelLocked [4]);
+		Registry.sceneIndex = Registry.MISKAS_INDEX;    // back from a level, the map saves the progress
+		Registry.levelStars [Registry.MISKAS_INDEX] = 3;
+		Registry.levelLocked [Registry.PELKE_INDEX] = 1;
+		Map (2, "level01", "level02");
+		Host.Step ();
+		Registry.levelStars [Registry.MISKAS_INDEX] = Registry.levelLocked [Registry.PELKE_INDEX] = 0;
+		PlayerPrefs.SetString ("nupirkta", "taip");    // a stored flag is no purchase
+		Registry.sceneIndex = -1;                       // opened from the intro, the map loads the save
+		Application.LoadLevel ("menu02");
+		Host.Step ();
+		Map (2, "level01", "level02");
+		Host.Step ();
+		Assert.Equal (3, Registry.levelStars [Registry.MISKAS_INDEX]);
+		Assert.Equal (1, Registry.levelLocked [Registry.PELKE_INDEX]);
+		Assert.Equal ("ne", Registry.nupirkta);
+		Assert.Equal (0, Registry.levelLocked [Registry.FABRIKAS_INDEX]);
 
+		Application.LoadLevel ("debug");
+		Host.Step ();
 		new GameObject ("Debug").AddComponent<MenuGUI2> ();
 		Host.Click (new Vector2 (30, 30));
 		Host.Step ();
-		SaveManager.LoadData ();
-		Assert.Equal (0, Registry.levelStars [2]);
-		Assert.Equal (0, Registry.levelLocked [4]);
+		Assert.Equal (0, PlayerPrefs.GetInt ("levelStars_" + Registry.MISKAS_INDEX));
+		Assert.Equal (0, PlayerPrefs.GetInt ("levelLocked_" + Registry.PELKE_INDEX));
 
 		GameObject gui = Inactive ("GUI");
 		gui.AddComponent<MenuGUI> ().Scene1 = "intro";

@@ -24,9 +24,6 @@ public static class SaveManager {
 		if (PlayerPrefs.HasKey("currentQuality")) {
 			Registry.currentQuality = PlayerPrefs.GetInt("currentQuality");
 		}
-		if (PlayerPrefs.HasKey("nupirkta")) {
-			Registry.nupirkta = PlayerPrefs.GetString("nupirkta");
-		}
 
 		// apply the loaded options as the settings panel does
 		AudioListener.pause = !Registry.audioOn;
@@ -44,7 +41,6 @@ public static class SaveManager {
 		PlayerPrefs.SetInt("audioOn", Registry.audioOn.ToInt());
 		PlayerPrefs.SetInt("showControls", Registry.showControls.ToInt());
 		PlayerPrefs.SetInt("currentQuality", Registry.currentQuality);
-		PlayerPrefs.SetString("nupirkta", Registry.nupirkta);
 	}
 
 	// back to the first-run values, saved over the stored ones

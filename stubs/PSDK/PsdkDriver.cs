@@ -32,7 +32,7 @@ namespace TabTale.Plugins.PSDK
             foreach (var q in due)
             {
                 try { q.action(); }
-                catch (Exception e) { Debug.LogError(e.ToString()); }
+                catch (Exception e) { Host.Report(e); }
             }
         }
     }
