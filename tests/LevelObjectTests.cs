@@ -96,20 +96,6 @@ public class LevelObjectTests : HostTest
 		bear.SetActive (true);
 		scene.SetActive (true);
 		Guard (player, bear, () => zone.SendMessage ("OnTriggerEnter", player.collider), () => namas.playerWasCaught);
-
-		Host.Reset ();
-		player = Level (out scene);
-		bear = Body ("Bebras", new Vector3 (10, 0, 0));
-		bear.AddComponent<Bebras> ();
-		PelkeScene pelke = scene.AddComponent<PelkeScene> ();
-		pelke.bebras = bear;
-		GameObject floor = Inactive ("PelkeFloor");
-		floor.AddComponent<Action_PelkeFloor> ().keyPart = Trigger ("KeyPart").gameObject;
-		floor.GetComponent<Action_PelkeFloor> ().keyPart.AddComponent<BebrasWakeUp> ();
-		floor.SetActive (true);
-		bear.SetActive (true);
-		scene.SetActive (true);
-		Guard (player, bear, () => floor.GetComponent<CallaNixObject> ().ExecuteCommand ("Execute"), () => pelke.playerWasCaught);
 	}
 
 	[Fact]

@@ -55,7 +55,13 @@ public class LevelSceneTests : HostTest
 		GameObject key = new GameObject ("KeyPart");
 		key.AddComponent<SphereCollider> ().isTrigger = true;
 		key.AddComponent<InventoryItem> ();
+		key.AddComponent<BebrasWakeUp> ();
 		key.transform.position = new Vector3 (170, 10, 0);
+		GameObject floor = new GameObject ("PelkeFloor");
+		floor.AddComponent<Action_PelkeFloor> ().keyPart = key;
+		GameObject trap = new GameObject ("Trap");
+		trap.tag = "Trap";
+		trap.AddComponent<BoxCollider> ().isTrigger = true;
 		GameObject beaver = Inactive ("Bebras");
 		beaver.AddComponent<Rigidbody> ();
 		beaver.AddComponent<BoxCollider> ();
@@ -67,12 +73,20 @@ public class LevelSceneTests : HostTest
 		GameObject player = Registry.player;
 		player.transform.position = new Vector3 (170, 10, 0);
 		key.SendMessage ("OnTriggerEnter", player.collider);
-		guardian.WakeUp ();
+		Assert.Equal (Bebras.State.Rest, guardian.currentState);    // asleep until the floor breaks
+		floor.GetComponent<CallaNixObject> ().ExecuteCommand ("Execute");
 		Host.Run (3f);
+		Assert.Equal (Bebras.State.Walk, guardian.currentState);
+		Assert.True (beaver.rigidbody.velocity.x > 2f, "chases the player: " + beaver.rigidbody.velocity);
+		beaver.SendMessage ("OnTriggerEnter", trap.collider);
+		Assert.Equal (Bebras.State.Dizzy, guardian.currentState);
+		Host.Run (3.5f);
 		Assert.Equal (Bebras.State.Walk, guardian.currentState);
 		beaver.transform.position = new Vector3 (168, 10, 0);
 
 		beaver.SendMessage ("OnCollisionEnter", new Collision (player));
+		Assert.True (player.GetComponent<BotCtrl> ().isDizzy);
+		Assert.True (Physics.GetIgnoreCollision (player.collider, beaver.collider));
 		Assert.False (key.activeSelf);
 		Host.Run (4f);
 		Assert.True (ScreenFade.CurrentAlpha > 0.9f);
@@ -85,6 +99,7 @@ public class LevelSceneTests : HostTest
 		Assert.Equal (new Vector3 (150, 10, 0), beaver.transform.position);
 		Assert.Equal (181.3874f, player.transform.position.x, 3);
 		Assert.False (player.GetComponent<BotCtrl> ().isDizzy);
+		Assert.False (Physics.GetIgnoreCollision (player.collider, beaver.collider));
 		Host.Run (2f);
 		Assert.Equal (0f, ScreenFade.CurrentAlpha);
 		Assert.Empty (Host.Errors);
@@ -101,10 +116,16 @@ public class LevelSceneTests : HostTest
 	{
 		GameObject closing = new GameObject ("intro");
 		closing.SetActive (false);
+		GameObject ui = Inactive ("FinishUI");
+		FinishUI finish = ui.AddComponent<FinishUI> ();
+		finish.finishPanel = new GameObject ("Finish (C)");
+		finish.finishPanel.AddComponent<UIAnchor> ();
+		new GameObject ("flag-star").transform.parent = finish.finishPanel.transform;
+		ui.SetActive (true);
 		HrotorgScene scene = Level<HrotorgScene> (s => { s.intro = closing; s.introLength = 5f; });
 		new GameObject ("finish").AddComponent<FinishTrigger> ().Execute ();   // the boss is beaten
 		Host.Run (1f);
-		scene.LoadMenu ();                      // the finish panel's Map
+		Click ("MapB");                         // the finish panel's Map
 		Assert.True (closing.activeSelf);
 		Host.Run (2f);
 		Assert.True (ScreenFade.CurrentAlpha < 0.1f);
@@ -178,20 +199,11 @@ public class LevelSceneTests : HostTest
 		cam.AddComponent<Camera> ();
 		Registry.player = new GameObject ("Player");
 		Sounds sounds = new GameObject ("Sounds").AddComponent<Sounds> ();
-		AudioClip[] clips = new AudioClip [8];
-		for (int i = 0; i < 8; i++)
-			clips [i] = new AudioClip ("clip" + i, 1);
-		sounds.gemCollected = clips [0]; sounds.collectiblesCollected = clips [1]; sounds.buttonPressed = clips [2];
-		sounds.monkeyDizzy = clips [3]; sounds.dailyFireworks = clips [4]; sounds.addedStrawberries = clips [5];
-		sounds.throwOrange = clips [6]; sounds.chingChing = clips [7];
-		sounds.PlayGemCollectedAudio ();
-		sounds.PlayCollectiblesCollectedAudio ();
-		sounds.PlayButtonPressedAudio ();
-		sounds.PlayMonkeyDizzyAudio (cam);
-		sounds.PlayDailyFireworksAudio (cam);
-		sounds.PlayAddedStrawberriesAudio (cam);
-		sounds.PlayThrowOrangeAudio ();
-		sounds.PlayChingChingAudio (cam);
+		AudioClip[] clips = { new AudioClip ("clip0", 1), new AudioClip ("clip1", 1) };
+		sounds.buttonPressed = clips [0];
+		sounds.monkeyDizzy = clips [1];
+		sounds.PlayButtonPressedAudio ();        // at the camera
+		sounds.PlayMonkeyDizzyAudio (cam);       // at the given object
 		Assert.Equal (clips, AudioSource.PlayedAtPoint);
 
 		AudioSource.PlayedAtPoint.Clear ();

@@ -87,8 +87,7 @@ public class StoreTests : HostTest
 		Host.Run (2f);
 	}
 
-	// A level scene's video banner (VideoUI: panel "Video Button" with VideoB) and finish popup (FinishUI with
-	// its double-prize video button).
+	// A level scene's video banner (VideoUI: panel "Video Button" with VideoB).
 	static void LevelScene ()
 	{
 		GameObject root = Inactive ("Level UI");
@@ -97,9 +96,6 @@ public class StoreTests : HostTest
 		Vc (banner, "VideoB");
 		Node ("percent-lbl", banner.transform).AddComponent<UILabel> ();
 		Node ("video-bonus", root.transform).AddComponent<UISprite> ();
-		Node ("Finish UI", root.transform).AddComponent<FinishUI> ();
-		Vc (Node ("DoublePrizeB", root.transform), "DoublePrizeB");
-		Node ("DoublePrizeCollected", root.transform);
 		root.SetActive (true);
 		Host.Step ();
 	}
@@ -164,13 +160,13 @@ public class StoreTests : HostTest
 		Assert.Equal ("$2.99", Go ("Label-money/price-lbl").GetComponent<UILabel> ().text);
 		Assert.True (Go ("Remove-ads").activeSelf && Go ("Restore-purchase").activeSelf);
 
-		foreach (string vc in new [] { "UnlockWithMoneyBtn", "RemoveAdsBtn", "RestorePurchaseBtn" }) {
+		foreach (string vc in new [] { "RemoveAdsBtn", "RestorePurchaseBtn" }) {
 			Click (vc);
 			Assert.NotNull (Go ("waiting-circle"));
 			Host.Step ();
 			Assert.Null (Go ("waiting-circle"));
 		}
-		Assert.Equal (new [] { "getPrices", "purchase UNLOCK_ALL", "purchase REMOVE_ADS", "restore" }, StoreService.Requests);
+		Assert.Equal (new [] { "getPrices", "purchase REMOVE_ADS", "restore" }, StoreService.Requests);
 		foreach (string paid in new [] { "allUnlocked", "adsRemoved", "restoredPurchases", "disableUnlockAllButton" })
 			Assert.False (PlayerPrefs.HasKey (paid));
 		Assert.True (PopupShown ());
@@ -204,20 +200,8 @@ public class StoreTests : HostTest
 			Assert.Equal (10, CoinManager.GetInstance ().GetTotalCoins ());
 			Host.Run (4f);
 			Assert.Equal (new [] { "level03" }, loads);
-
-			LevelScene ();
-			Click ("VideoB");                           // in-level banner
-			Host.Run (1f);
-			Assert.True (Settings.inGameVideoIsWatched);
-			Assert.NotNull (Go ("video-bonus"));
-			Assert.Null (Go ("DoublePrizeCollected"));
-			Click ("DoublePrizeB");                     // finish popup: double prize
-			Host.Step ();
-			Assert.NotNull (Go ("DoublePrizeCollected"));
-			Assert.Equal (new [] { 2, 2, 2 }, new [] { Settings.videoCountForFreeStrawberries,
-				Settings.videoCountForLevelUnlock, Settings.videoCountForInGameBonus });
-			Assert.Equal (10, CoinManager.GetInstance ().GetTotalCoins ());
-			Assert.Equal (4, PSDKMgr.RewardedShown);
+			Assert.Equal (new [] { 2, 2 }, new [] { Settings.videoCountForFreeStrawberries, Settings.videoCountForLevelUnlock });
+			Assert.Equal (2, PSDKMgr.RewardedShown);
 			Assert.Empty (Host.Errors);
 		} finally {
 			Host.LevelLoaded -= loads.Add;

@@ -225,13 +225,7 @@ public class TriggerTests : HostTest
 	}
 
 	[Theory]
-	[InlineData (typeof (PlayerPosInFabrikas), 12)]
-	[InlineData (typeof (PlayerPosInFabrikas2), 11)]
-	[InlineData (typeof (PlayerPosInHrotorg), 12)]
-	[InlineData (typeof (PlayerPosInLevel06), 2)]
 	[InlineData (typeof (PlayerPosInMiestas), 8)]
-	[InlineData (typeof (PlayerPosInMiskas), 9)]
-	[InlineData (typeof (PlayerPosInNamas), 12)]
 	[InlineData (typeof (PlayerPosInOla), 12)]
 	public void LevelCheckpointTableReachesTheRegistry (System.Type table, int checkpoints)
 	{

@@ -4,17 +4,16 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 
+    // Nothing is animated, so the animator is in no named state.
     public struct AnimatorStateInfo
     {
-        internal string stateName;
-        public bool IsName(string name) => stateName != null && (stateName == name || stateName.EndsWith("." + name));
+        public bool IsName(string name) => false;
     }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly Dictionary<int, float> weights = new Dictionary<int, float>();
-        readonly Dictionary<int, AnimatorStateInfo> current = new Dictionary<int, AnimatorStateInfo>();
         public int layerCount { get; set; } = 1;
         public float speed { get; set; } = 1f;
 
@@ -24,10 +23,8 @@ namespace UnityEngine
         public void SetTrigger(string name) => parameters[name] = true;
         public void SetLayerWeight(int layer, float weight) => weights[layer] = weight;
         public float GetLayerWeight(int layer) => weights.TryGetValue(layer, out var w) ? w : (layer == 0 ? 1f : 0f);
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => current.TryGetValue(layer, out var s) ? s : default;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => default;
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) => default;
-        // Host: the state the animator is in on a layer (what GetCurrentAnimatorStateInfo(layer).IsName sees).
-        public void SetCurrentState(int layer, string name) => current[layer] = new AnimatorStateInfo { stateName = name };
     }
 
     public class AnimationClip : Object

@@ -99,19 +99,6 @@ namespace UnityEngine
         }
         public Component[] GetComponents(Type type) => comps.FindAll(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 
-        public Component GetComponentInChildren(Type type)
-        {
-            if (!activeInHierarchy) return null;
-            var c = GetComponent(type);
-            if (c != null) return c;
-            foreach (var ch in transform.children)
-            {
-                c = ch.gameObject.GetComponentInChildren(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
         public Component[] GetComponentsInChildren(Type type) => GetComponentsInChildren(type, false);
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {

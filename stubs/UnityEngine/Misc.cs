@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine API: rendering parts that only hold values (Renderer, Material, Camera,
 // ParticleSystem, textures), QualitySettings, SystemInfo, iPhoneSettings and the inspector attributes.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -14,29 +13,12 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
-    public class Material : Object
-    {
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Material() { }
-        public Material(Material source) { if (source != null) { name = source.name; foreach (var p in source.props) props[p.Key] = p.Value; } }
-        internal override Object CloneAsset() => new Material(this);
-    }
+    public class Material : Object { }
 
     public class Renderer : Component
     {
-        Material[] mats = new Material[0];
-        bool instanced;
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get => mats.Length > 0 ? mats[0] : null; set { mats = value == null ? new Material[0] : new[] { value }; instanced = false; } }
-        // Like Unity: reading material/materials gives this renderer its own copies.
-        public Material material { get { Instance(); return sharedMaterial; } set => sharedMaterial = value; }
-        void Instance()
-        {
-            if (instanced) return;
-            instanced = true;
-            mats = Array.ConvertAll(mats, m => m == null ? null : new Material(m) { name = m.name + " (Instance)" });
-            if (mats.Length == 0) mats = new[] { new Material { name = "Default-Material (Instance)" } };
-        }
+        public Material material { get; set; }
     }
     public class MeshRenderer : Renderer { }
 
