@@ -41,7 +41,7 @@ namespace UnityEngine
         }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Scene.Clone(original, position, rotation);
 
-        internal virtual Object CloneAsset() => (Object)MemberwiseClone();
+        internal Object CloneAsset() => (Object)MemberwiseClone();
     }
 
     // The live scene: every GameObject and MonoBehaviour, pending destroys, message dispatch by name.
