@@ -26,7 +26,7 @@ public class GalleryTests : HostTest
 	}
 
 	[Fact]
-	public void CarouselStepsOneSlotEasedByKeyAndByButton ()
+	public void CarouselStepsOneSlotEasedByKeyAndByButtonAndTurnsEvenlyOnAutoRotate ()
 	{
 		GameObject camera = Inactive ("Main Camera");
 		Carousel carousel = camera.AddComponent<Carousel> ();
@@ -46,31 +46,39 @@ public class GalleryTests : HostTest
 		Host.Click (new Vector2 (10, 380));    // LaGUI's left arrow: MoveBackward
 		Host.Step (50);
 		Near (Vector3.zero, ring.GetChild (0).position);
+
+		carousel.autoRotate = true;
+		carousel.carouselSpeed = 20;           // half a radian a second: a quarter turn in pi seconds
+		Host.Step (30, Mathf.PI / 30);
+		Near (Vector3.zero, ring.GetChild (3).position);
+		Near (new Vector3 (10, 0, 10), ring.GetChild (0).position);
 	}
 
-	[Fact]
-	public void FilmstripStepsTheRowAndWraps ()
+	[Theory]
+	[InlineData (5f)]
+	[InlineData (0.5f)]
+	public void FilmstripStepsTheRowAndWraps (float spacing)
 	{
 		GameObject camera = Inactive ("Main Camera");
 		Filmstrip strip = camera.AddComponent<Filmstrip> ();
 		strip.objectCount = Models ("m0", "m1", "m2", "m3");
-		strip.objectSpacing = 5;
+		strip.objectSpacing = spacing;
 		camera.SetActive (true);
 		Host.Step ();
 		Transform row = GameObject.Find ("filmstrip").transform;
-		float[] before = { 0, 5, -10, -5 };
+		float[] before = { 0, 1, -2, -1 };
 		for (int i = 0; i < 4; i++)
-			Near (new Vector3 (before [i], 0, 0), row.GetChild (i).localPosition);
+			Near (new Vector3 (before [i] * spacing, 0, 0), row.GetChild (i).localPosition);
 
 		Host.Press (KeyCode.RightArrow);
 		Host.Step (60);
-		float[] after = { 5, -10, -5, 0 };
+		float[] after = { 1, -2, -1, 0 };
 		for (int i = 0; i < 4; i++)
-			Near (new Vector3 (after [i], 0, 0), row.GetChild (i).localPosition);
+			Near (new Vector3 (after [i] * spacing, 0, 0), row.GetChild (i).localPosition);
 	}
 
 	[Fact]
-	public void SwapReplacesTheModelOnAStepAndByItsTimer ()
+	public void SwapReplacesTheModelOnAStepByItsTimerAndOnChangePlayer ()
 	{
 		GameObject camera = Inactive ("Main Camera");
 		Swap swap = camera.AddComponent<Swap> ();
@@ -91,6 +99,11 @@ public class GalleryTests : HostTest
 		Host.Run (1.1f);
 		Assert.Null (GameObject.Find ("A(Clone)"));
 		Assert.NotNull (GameObject.Find ("B(Clone)"));
+
+		swap.ChangePlayer (2);
+		Host.Step ();
+		Assert.Null (GameObject.Find ("B(Clone)"));
+		Assert.NotNull (GameObject.Find ("C(Clone)"));
 	}
 
 	[Fact]

@@ -124,11 +124,11 @@ public class Carousel : MonoBehaviour {
 		container.transform.position = startPos;
 		
 		if(autoRotate == true){
-			for(i = 0; i < objCountLength; i++){
-				// curTime advances inside the object loop, so each frame it moves once per object,
-				// and each object is placed from the value reached at its own turn.
-				curTime = (curTime + Time.deltaTime * (carouselSpeed * 0.1f * 0.25f)) % 6.2831855f;
+			curTime = (curTime + Time.deltaTime * (carouselSpeed * 0.1f * 0.25f)) % 6.2831855f;
+			curObjRot += Time.deltaTime * objectRotationSpeed;
+			curObjRot %= 360;
 
+			for(i = 0; i < objCountLength; i++){
 				objTime = curTime + 6.2831855f / objCountLength * i;
 				
 				curPos.x = Mathf.Cos(objTime) * radius;
@@ -136,9 +136,6 @@ public class Carousel : MonoBehaviour {
 	
 				curObjects[i].transform.localPosition = curPos;
 				curObjects[i].transform.localRotation = Quaternion.Euler(-carouselRot);
-				
-				curObjRot += Time.deltaTime * objectRotationSpeed;
-				curObjRot %= 360;
 
 				Vector3 objEuler = curObjects[i].transform.eulerAngles;
 				// localRotation was just reset, so adding the running curObjRot spins each model
@@ -165,6 +162,8 @@ public class Carousel : MonoBehaviour {
 			}
 			
 			curTime = Mathf.Lerp(curStop, nextStop, carouselTime);
+			curObjRot += Time.deltaTime * objectRotationSpeed;
+			curObjRot %= 360;
 
 			for(i = 0; i < objCountLength; i++){
 				
@@ -175,9 +174,6 @@ public class Carousel : MonoBehaviour {
 
 				curObjects[i].transform.localPosition = curPos;
 				curObjects[i].transform.localRotation = Quaternion.Euler(-carouselRot);
-		
-				curObjRot += Time.deltaTime * objectRotationSpeed;
-				curObjRot %= 360;
 				
 				Vector3 objEuler = curObjects[i].transform.eulerAngles;
 				objEuler.y = curObjects[i].transform.eulerAngles.y + curObjRot;

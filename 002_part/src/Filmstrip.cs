@@ -81,10 +81,10 @@ public class Filmstrip : MonoBehaviour {
 		nextStop = curTime;
 		curStop = curTime;
 		filmStripTime = objSpacingAbs;
-		// At rest, easeTime holds objSpacingAbs, the value MoveForward and MoveBackward test
-		// before starting. Mathf.Lerp clamps t to 1, so a spacing of 5 here makes the strip rest
-		// on nextStop.
-		easeTime = objSpacingAbs;
+		// At rest, easeTime holds 1, the value MoveForward and MoveBackward test before
+		// starting, and curStop equals nextStop, so the strip rests on nextStop whatever
+		// filmStripTime holds.
+		easeTime = 1;
 	}
 	
 	public virtual void Update(){
@@ -104,6 +104,8 @@ public class Filmstrip : MonoBehaviour {
 			// Adding one full strip length keeps the dividend positive, since curTime can be
 			// negative after a backward step and the C# remainder keeps the sign.
 			objTime = curTime + (objCountLength * objSpacingAbs);
+			curObjRot += Time.deltaTime * objectRotationSpeed;
+			curObjRot %= 360;
 
 			for(i = 0; i < objCountLength; i++){
 		
@@ -117,9 +119,6 @@ public class Filmstrip : MonoBehaviour {
 				curObjects[i].transform.localPosition = objLocalPos;
 				
 				curObjects[i].transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -filmstripAngle));
-		
-				curObjRot += Time.deltaTime * objectRotationSpeed;
-				curObjRot %= 360;
 				
 				Vector3 objEuler = curObjects[i].transform.eulerAngles;
 				objEuler.y = curObjects[i].transform.eulerAngles.y + curObjRot;
@@ -134,6 +133,8 @@ public class Filmstrip : MonoBehaviour {
 			curTime = Mathf.Lerp(curStop, nextStop, filmStripTime);
 			
 			objTime = curTime + (objCountLength * objSpacingAbs);
+			curObjRot += Time.deltaTime * objectRotationSpeed;
+			curObjRot %= 360;
 
 			for(i = 0; i < objCountLength; i++){
 				
@@ -145,20 +146,17 @@ public class Filmstrip : MonoBehaviour {
 				
 				curObjects[i].transform.localRotation = Quaternion.Euler(new Vector3(0, 0, -filmstripAngle));
 				
-				curObjRot += Time.deltaTime * objectRotationSpeed;
-				curObjRot %= 360;
-				
 				Vector3 objEuler = curObjects[i].transform.eulerAngles;
 				objEuler.y = curObjects[i].transform.eulerAngles.y + curObjRot;
 				curObjects[i].transform.eulerAngles = objEuler;
 			}
 
-			// The ease ends once easeTime reaches 1, whatever the spacing, and both values then
-			// return to objSpacingAbs to mark rest; with filmstripSpeed 5, each frame adds 0.025.
+			// The ease ends once easeTime reaches 1, whatever the spacing, and easeTime then
+			// returns to 1 to mark rest; with filmstripSpeed 5, each frame adds 0.025.
 			if(easeTime >= 1){
 				curStop = nextStop;
 				filmStripTime = objSpacingAbs;
-				easeTime = objSpacingAbs;
+				easeTime = 1;
 			}else{
 				easeTime = easeTime + Mathf.Abs(filmstripSpeed * 0.1f) * 0.05f;
 				filmStripTime = Easing(easeTime, 0, 1, 1);
@@ -179,7 +177,7 @@ public class Filmstrip : MonoBehaviour {
 	}
 
 	public virtual void MoveForward(){
-		if(easeTime == objSpacingAbs){
+		if(easeTime == 1){
 			
 			// curStop is rebuilt one spacing behind the wrapped target. With a strip length of 20
 			// and curTime 15, nextStop is 0 and curStop is -5, so the lerp still covers one
@@ -192,7 +190,7 @@ public class Filmstrip : MonoBehaviour {
 	}
 	
 	public virtual void MoveBackward(){
-		if(easeTime == objSpacingAbs){
+		if(easeTime == 1){
 
 			nextStop = (curTime - objSpacingAbs) % (objCountLength * objSpacingAbs);
 			curStop = nextStop + objSpacingAbs;

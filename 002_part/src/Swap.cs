@@ -103,6 +103,7 @@ public class Swap : MonoBehaviour {
 	}
 
 	public virtual void ChangePlayer(int id){
+		Destroy(GameObject.Find(curObj.name));
 		curObjNum = id;
 		
 		curObj = (Transform)Instantiate(objectCount[curObjNum], startPos, Quaternion.identity);
