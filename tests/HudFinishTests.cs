@@ -51,6 +51,7 @@ public class HudFinishTests : HostTest
 	public void HudFollowsTheLevelPausesHidesForACutSceneAndGoesToTheMenu ()
 	{
 		UIControls hud = Level ("level08");
+		Registry.sceneIndex = Registry.MIESTAS_INDEX;    // a level that keeps no time
 		hud.gameObject.SetActive (true);
 		Host.Step ();
 		Assert.Equal (8, Registry.currentLevel);
@@ -62,6 +63,8 @@ public class HudFinishTests : HostTest
 		Assert.Equal ("[FFFFFF]3[-]/10", hud.scoreLabel.GetComponent<UILabel> ().text);
 		Assert.Equal ("1", hud.timeLabel.GetComponent<UILabel> ().text);
 		Assert.True (hud.leftB.activeSelf && hud.fireB.activeSelf && hud.pauseB.activeSelf);
+		Host.Run (Registry.MIESTAS_TIME + 1, 0.5f);
+		Assert.True (Registry.timeBonus);
 
 		PressBegin ("Pause");
 		Assert.True (Registry.pausePopup);

@@ -55,6 +55,8 @@ public class LevelObjectTests : HostTest
 		Host.Run (0.5f);
 		Assert.True (anim.GetBool ("Trap"));
 		Assert.True (bear.rigidbody.velocity.x > -1f, "stunned: " + bear.rigidbody.velocity);
+		bear.SendMessage ("OnCollisionEnter", new Collision (player));
+		Assert.False (caught ());                            // a stunned guardian catches no one
 		Host.Run (7f);
 		Assert.True (bear.rigidbody.velocity.x < -2f, bear.name + " chases again: " + bear.rigidbody.velocity);
 
@@ -68,6 +70,29 @@ public class LevelObjectTests : HostTest
 		Assert.True (anim.GetBool ("IsSleeping"));
 		Assert.False (player.GetComponent<BotCtrl> ().isDizzy);
 		Assert.False (Physics.GetIgnoreCollision (player.collider, bear.collider));
+
+		wake ();                                             // stunned while another catch's fade runs
+		Host.Run (4f);
+		Registry.scene.SendMessage ("FadeIn");
+		Host.Run (3f);
+		bear.SendMessage ("OnTriggerEnter", Trigger ("Trap", "Trap"));
+		Host.Run (5f);                                       // the scene resets before the stun ends
+		Assert.True (anim.GetBool ("IsSleeping"));
+		Assert.Equal (0f, bear.rigidbody.velocity.x);
+		Assert.Empty (Host.Errors);
+	}
+
+	// On the Z lane, mirrored, behind the player: it sleeps facing back along its lane, then chases the player up z.
+	static void GuardOnZ (GameObject player, GameObject bear, GameObject scene, Component wakeUp)
+	{
+		bear.SetActive (true);
+		scene.SetActive (true);
+		Host.Step ();
+		Assert.Equal (0f, Mathf.DeltaAngle (0, bear.transform.eulerAngles.y), 1);
+		Host.Run (5f);
+		wakeUp.SendMessage ("OnTriggerEnter", player.collider);
+		Host.Run (4f);
+		Assert.True (bear.rigidbody.velocity.z > 2f && bear.rigidbody.velocity.x == 0, bear.name + " chases along z: " + bear.rigidbody.velocity);
 		Assert.Empty (Host.Errors);
 	}
 
@@ -96,6 +121,28 @@ public class LevelObjectTests : HostTest
 		bear.SetActive (true);
 		scene.SetActive (true);
 		Guard (player, bear, () => zone.SendMessage ("OnTriggerEnter", player.collider), () => namas.playerWasCaught);
+
+		Host.Reset ();
+		player = Level (out scene);
+		bear = Body ("Meska", new Vector3 (0, 0, -10));
+		Meska meska = bear.AddComponent<Meska> ();
+		meska._activeAxis = Meska.axisEnum.Z;
+		meska.positiveDirection = false;
+		scene.AddComponent<MiskasScene> ().meska = bear;
+		MeskaWakeUp meskaZone = Trigger ("WakeUpZone").gameObject.AddComponent<MeskaWakeUp> ();
+		meskaZone.target = bear.transform;
+		GuardOnZ (player, bear, scene, meskaZone);
+
+		Host.Reset ();
+		player = Level (out scene);
+		bear = Body ("Benas", new Vector3 (0, 0, -10));
+		Benas benas = bear.AddComponent<Benas> ();
+		benas._activeAxis = Benas.axisEnum.Z;
+		benas.positiveDirection = false;
+		scene.AddComponent<NamasScene> ().benas = bear;
+		BenasWakeUp benasZone = Trigger ("WakeUpZone").gameObject.AddComponent<BenasWakeUp> ();
+		benasZone.target = bear.transform;
+		GuardOnZ (player, bear, scene, benasZone);
 	}
 
 	[Fact]
@@ -172,10 +219,8 @@ public class LevelObjectTests : HostTest
 
 		go.transform.position = new Vector3 (2.1f, 0, 0);   // the end of its range, the player close behind
 		player.transform.position = new Vector3 (0, 0, 0);
-		Host.Step ();
-		go.rigidbody.velocity = Vector3.zero;               // ground friction ends the slide (no physics here)
 		Host.Run (1f);
-		Assert.Equal (Vector3.zero, go.rigidbody.velocity); // the dog drives it no further
+		Assert.Equal (Vector3.zero, go.rigidbody.velocity); // it stops there
 		player.transform.position = new Vector3 (-2, 0, 0);
 		Host.Run (1f);
 		Assert.False (anim.GetBool ("away"));

@@ -2,6 +2,7 @@
 // set-up by Registry, the sound players and the return reminders.
 using System;
 using System.Collections.Generic;
+using ns.elanmanager;
 using UnityEngine;
 using Xunit;
 
@@ -188,6 +189,31 @@ public class LevelSceneTests : HostTest
 		Assert.Same (scene, Registry.scene);
 		Assert.Equal (scene.GetComponent<PlayerPositions> ().GetData ().Count, Registry.playerData.Count);
 		Assert.Equal (new Vector3 (39.37212f, 16.6035f, -51.31569f), (Vector3) Registry.playerData [1] ["position"]);
+		Assert.Empty (Host.Errors);
+	}
+
+	// The first player only tagged in the level, the second in its slot, and no Scene object: the second plays
+	// where the first stands, and a switch back to the first still goes through.
+	[Fact]
+	public void RegistryTakesTheTaggedFirstPlayerAndSwitchesPlayersWithoutAScene ()
+	{
+		GameObject first = new GameObject ("Player0");
+		first.tag = "Player";
+		first.AddComponent<BotCtrl> ().moveAxis = "X";
+		first.transform.position = new Vector3 (3, 0, 0);
+		Registry registry = LevelCore ();
+		registry.players [1] = registry.players [0];
+		registry.players [0] = null;
+		Registry.active_player_id = 1;
+		registry.gameObject.SetActive (true);
+		Host.Step ();
+		Assert.Same (first, registry.players [0]);
+		Assert.Same (registry.players [1], Registry.player);
+		Assert.Equal (new Vector3 (3, 0, 0), Registry.player.transform.position);
+
+		registry.ChangePlayer (0);
+		Assert.Same (first, Registry.player);
+		Assert.False (registry.players [1].activeSelf);
 		Assert.Empty (Host.Errors);
 	}
 

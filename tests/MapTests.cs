@@ -151,6 +151,12 @@ public class MapTests : HostTest
 		GameMap map = Map (2, "level01", "level02");
 		Host.Run (1.5f);
 		Transform bg = map.mapBG.transform;
+		VCButtonBase choose = new GameObject ("Choose").AddComponent<VCButtonBase> ();
+		choose.Press ();                     // pressed, then the finger slides off before it lifts
+		Host.Step ();
+		choose.Release (false);
+		Host.Run (0.5f);
+		Assert.True (Settings.allowDragMap);
 		float start = bg.localPosition.y;
 		TouchPhase[] phases = { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended };
 		for (int i = 0; i < phases.Length; i++) {

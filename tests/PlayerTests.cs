@@ -200,6 +200,14 @@ public class PlayerTests : HostTest
 		Box ("Pillar", new Vector3 (5, 1.7f, -6), new Vector3 (2, 2, 1));
 		Host.Step ();
 		Assert.Equal (-5.4f, cam.position.z, 3);                 // just in front of the pillar
+
+		GameObject look = new GameObject ("Look camera");        // placed tilted and turned, with no target: it finds the player
+		look.transform.eulerAngles = new Vector3 (20, 90, 0);
+		look.AddComponent<CameraController> ();
+		Host.Step ();
+		Assert.Same (bot.gameObject, look.GetComponent<CameraController> ().target);
+		Assert.Equal (20f, look.transform.eulerAngles.x, 1);
+		Assert.Equal (90f, look.transform.eulerAngles.y, 1);
 		Assert.Empty (Host.Errors);
 	}
 
@@ -237,6 +245,14 @@ public class PlayerTests : HostTest
 		cams.loadMenu = true;
 		Host.Step ();
 		Assert.Equal ("menu02", Application.loadedLevelName);
+
+		GameObject titles = Inactive ("Titles");                  // a scene whose intro plays with no player in it
+		titles.AddComponent<ChangeCamera> ().introIsPlaying = true;
+		titles.SetActive (true);
+		Host.Step (2);
+		titles.GetComponent<ChangeCamera> ().introIsPlaying = false;
+		Host.Step ();
+		Assert.False (Registry.introIsPlaying);
 		Assert.Empty (Host.Errors);
 	}
 
@@ -288,9 +304,13 @@ public class PlayerTests : HostTest
 		Assert.True (bot.rigidbody.velocity.x > 2f, "holding the right half walks right: " + bot.rigidbody.velocity);
 
 		Host.SetTouches (new Touch { position = new Vector2 (900, 300), phase = TouchPhase.Stationary },
-			new Touch { position = new Vector2 (100, 300), phase = TouchPhase.Began });
+			new Touch { position = new Vector2 (100, 300), phase = TouchPhase.Began, fingerId = 1 });
 		Host.Step (2);
 		Assert.True (bot.rigidbody.velocity.y > 10f, "a second finger jumps");
+		Host.SetTouches (new Touch { position = new Vector2 (900, 300), phase = TouchPhase.Ended },
+			new Touch { position = new Vector2 (100, 300), phase = TouchPhase.Stationary, fingerId = 1 });
+		Host.Step ();
+		Assert.False (InputData.fireGesture);         // the first finger lifts: no swipe from the second's start
 
 		Host.SetTouches (new Touch { position = new Vector2 (100, 300), phase = TouchPhase.Began });
 		Host.Step ();

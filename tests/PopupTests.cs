@@ -46,11 +46,21 @@ public class PopupTests : HostTest
 		Object.Destroy (daily);
 		Host.Run (2f);
 		PSDKAdMob.Shown.Clear ();
-		new GameObject ("DailyUI").AddComponent<DailyUI> ();   // the cover page again, the same day
+		daily = new GameObject ("DailyUI");                   // the cover page again, the same day
+		daily.AddComponent<DailyUI> ();
 		Host.Run (3f);
 		Assert.Equal (new Vector2 (0, 2), panel.relativeOffset);
 		Assert.Equal (new [] { "sessionStart" }, PSDKAdMob.Shown);
 		Assert.Equal (Settings.DAY_1_COINS, Coins ());
+
+		Object.Destroy (daily);                                // a start whose scene lacks the ad SDK's setup object
+		Object.Destroy (GameObject.Find ("PSDKSetup"));
+		AdService.instance = null;
+		AdService.adMob = null;
+		Host.Step ();
+		new GameObject ("DailyUI").AddComponent<DailyUI> ();
+		Host.Run (3f);
+		Assert.Equal (new [] { "sessionStart" }, PSDKAdMob.Shown);
 		Assert.Empty (Host.Errors);
 	}
 
@@ -83,6 +93,7 @@ public class PopupTests : HostTest
 		Assert.Equal ("Not enough strawberries", label.text);
 		Click ("DialogOkB");
 		Assert.Equal (0, Registry.active_player_id);
+		Assert.DoesNotContain ("chooseDialog", Settings.activePopups);   // closed: Back has no dialog left to close
 
 		Click ("Player2B");                 // 50 strawberries
 		Assert.Equal (1, PlayerManager.GetInstance ().GetLockStatus (2));

@@ -97,6 +97,16 @@ public class TriggerTests : HostTest
 		Assert.False (ui.useButtonIsActive);
 		Assert.False (Registry.showIconsBalloon);
 		Assert.Null (GameObject.Find ("Light1"));
+
+		TriggerCommands bell = Inactive<TriggerCommands> ("Bell");   // sounds only for its activator inside
+		bell.gameObject.AddComponent<AudioSource> ();
+		bell.activator = player;
+		bell.gameObject.SetActive (true);
+		bell.ExecuteCommand ("Sound");
+		Assert.False (bell.audio.isPlaying);
+		bell.SendMessage ("OnTriggerEnter", player.collider);
+		bell.ExecuteCommand ("Sound");
+		Assert.True (bell.audio.isPlaying);
 		Assert.Empty (Host.Errors);
 	}
 

@@ -48,6 +48,8 @@ public class AdService {
 
     public void ShowInterstitialOnStart(string location) 
 	{
+		if(adMob == null)
+			return;
 		lastTimeAd=  DateTime.Now;
 		Debug.LogWarning("AdService:: show chartboost first");
         if(!adMob.Show(SESSION_START_LOCATION))
@@ -60,7 +62,7 @@ public class AdService {
 	{
 		if (!Settings.connectedToInternet)
 			return false;
-		if(!adMob._locationReady)
+		if(adMob == null || !adMob._locationReady)
 			return false;
 		DateTime currentTime = DateTime.Now;
 		// lastTimeAd starts at DateTime's default, so the first check passes; with timeBetweenAds

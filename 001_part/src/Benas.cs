@@ -1,9 +1,9 @@
 /*
  * Drives an enemy that rests until woken, then chases its target along one world axis. It steers
  * by tweening a signed speed factor, hSpeed, toward ±1 with iTween, and turns by tweening yRot.
- * Update picks a direction from the target's x position, writes the rigidbody velocity, and then
- * runs the animator routine chosen by ChangeState. Touching the player raises scene flags and
- * switches it to the return state, which shows the key and backs off slowly. A trap pushes it up
+ * Update picks a direction from the target's position on that axis, writes the rigidbody
+ * velocity, and then runs the animator routine chosen by ChangeState. Touching the player raises
+ * scene flags and switches it to the return state, which shows the key and backs off slowly. A trap pushes it up
  * and stuns it for dizzyTime. Start records the home position before Reset puts everything back at
  * rest.
  */
@@ -38,7 +38,7 @@ public class Benas : CallaNixObject
 	public bool forward = true;
 	/// <summary>
 	/// Signed speed factor, normally in [-1, 1], written only by the iTween callback updateToValue;
-	/// its sign is the travel direction along x and 0 means stopped.
+	/// its sign is the travel direction along the active axis and 0 means stopped.
 	/// </summary>
 	private float hSpeed;
 	public float speed = 2.5f;
@@ -56,8 +56,8 @@ public class Benas : CallaNixObject
 	public Transform target;
 
 	/// <summary>
-	/// Turn duration in seconds passed to iTween; Reset halves it on every call and case 6 of
-	/// ChangeState doubles it.
+	/// Turn duration in seconds passed to iTween; Reset sets it to half the normal duration and case 6
+	/// of ChangeState doubles it.
 	/// </summary>
 	private float rotateSpeed = 0.90000004f;
 	private float normalRotateSpeed;
@@ -130,7 +130,7 @@ public class Benas : CallaNixObject
 		// While walking and more than 0.5 units away, steer toward the target's side;
 		// movementDirection keeps the speed tween from restarting every frame.
 		if(OneAxisDistance(transform, target) > 0.5f && currentState == State.Walk){
-			if(target.position.x > transform.position.x){
+			if(AxisPosition(target) > AxisPosition(transform)){
 				if(movementDirection != Moving.Forward){ MoveForward(); }
 			}else{
 				if(movementDirection != Moving.Backwards){ MoveBackwards(); }
@@ -140,9 +140,9 @@ public class Benas : CallaNixObject
 		// Catches the case where hSpeed is zero or still points away after a tween, as long as no
 		// turn is running.
 		if(!isRotating && currentState == State.Walk){
-			if(target.position.x > transform.position.x && hSpeed <= 0){
+			if(AxisPosition(target) > AxisPosition(transform) && hSpeed <= 0){
 				MoveForward();
-			}else if(target.position.x < transform.position.x && hSpeed >= 0){
+			}else if(AxisPosition(target) < AxisPosition(transform) && hSpeed >= 0){
 				MoveBackwards();
 			}
 		}
@@ -158,9 +158,10 @@ public class Benas : CallaNixObject
 		if(currentState != State.Return && OneAxisDistance(transform, target) > minDistToMoveFaster){
 			multiplier = fasterMultiplier;
 		}
-		// Z velocity is held at zero; e.g. hSpeed -0.2 while returning gives -0.5 units per second
+		// Only the active axis moves; e.g. hSpeed -0.2 while returning gives -0.5 units per second
 		// at any distance.
-		rigidbody.velocity = new Vector3(speed * hSpeed * multiplier, rigidbody.velocity.y, 0);
+		float axisSpeed = speed * hSpeed * multiplier;
+		rigidbody.velocity = (activeAxis == axisEnum.X) ? new Vector3(axisSpeed, rigidbody.velocity.y, 0) : new Vector3(0, rigidbody.velocity.y, axisSpeed);
 		CurrentStateFunction();
 	}
 	void FixedUpdate(){
@@ -178,6 +179,7 @@ public class Benas : CallaNixObject
 				// E.g. forward on axis X with positiveDirection true gives 0 + 90 + 0 = 90;
 				// backwards gives 270.
 				toAngle = (forward ? 0 : 180)+deltaAngle+directionAngle;
+				if(toAngle >= 360.0f) toAngle -= 360.0f;
 				iTween.ValueTo(gameObject,iTween.Hash("from",fromAngle,"to",toAngle,"time",rotateSpeed,"onstart","startToValueRot","oncomplete","completeToValueRot","onupdate","updateToValueRot"));
 			}
 			// Cleared even when no turn began.
@@ -188,9 +190,9 @@ public class Benas : CallaNixObject
 	}
 	
 	void OnCollisionEnter(Collision collision) {
-		// A catch counts only when this enemy is not dizzy and the player's BotCtrl is not already
-		// dizzy.
-		if(collision.gameObject.tag == "Player" && currentState != State.Dizzy){
+		// A catch counts only when this enemy is not stunned (Dizzy or Idle) and the player's BotCtrl
+		// is not already dizzy.
+		if(collision.gameObject.tag == "Player" && currentState != State.Dizzy && currentState != State.Idle){
 			Debug.Log("Bum to Player > "+Time.time);
 			if(!collision.gameObject.GetComponent<BotCtrl>().isDizzy){
 				currentState = State.Walk;
@@ -216,8 +218,8 @@ public class Benas : CallaNixObject
 			if(currentState != State.Return){
 				ChangeStateToDizzy();
 			}else{
-				// While returning, a trap pushes it along negative x instead of stunning it.
-				rigidbody.AddForce(-Vector3.right * 600);
+				// While returning, a trap pushes it back along the active axis instead of stunning it.
+				rigidbody.AddForce(((activeAxis == axisEnum.X) ? -Vector3.right : -Vector3.forward) * 600);
 			}
 		}
 	}
@@ -359,7 +361,7 @@ public class Benas : CallaNixObject
 			ChangeState(3);
 			// After a stun hSpeed is ±slowSpeed, so the lines below ramp it back to full magnitude
 			// with the same sign; Update then reverses it if needed.
-			forward = (target.position.x > transform.position.x) ? true : false;
+			forward = (AxisPosition(target) > AxisPosition(transform)) ? true : false;
 			
 			if(hSpeed < 0) StartMoving(-1.0f, flipSpeed);
 			if(hSpeed > 0) StartMoving(1.0f, flipSpeed);
@@ -400,7 +402,7 @@ public class Benas : CallaNixObject
 		
 		// Turns only if it was facing forward, because facing backwards already points home.
 		startRotate = tempForward;
-		// -0.2 gives a slow retreat toward negative x.
+		// -0.2 gives a slow retreat backwards along the active axis.
 		StartMoving(-0.2f, flipSpeed);
 	}
 	
@@ -432,7 +434,11 @@ public class Benas : CallaNixObject
 		HideKey();
 		
 		forward = false; // benas looks back.
-		rotateSpeed *= 0.5f;
+		CancelInvoke();
+		iTween.Stop(gameObject);
+		isRotating = false;
+		rotateSpeed = normalRotateSpeed * 0.5f;
+		directionAngle = positiveDirection ? 0.0f : 180.0f;
 		// Axis X adds 90 degrees to every facing.
 		deltaAngle = (activeAxis == axisEnum.X) ? 90 : 0;
 		
@@ -506,6 +512,12 @@ public class Benas : CallaNixObject
 			rigidbody.constraints |= RigidbodyConstraints.FreezePositionX;
 			rigidbody.constraints &= ~RigidbodyConstraints.FreezePositionZ;
 		}
+	}
+	/// <summary>
+	/// Position along the active axis.
+	/// </summary>
+	private float AxisPosition(Transform obj) {
+		return (activeAxis == axisEnum.X) ? obj.position.x : obj.position.z;
 	}
 	/// <summary>
 	/// Absolute difference along the active axis; e.g. x 3 and 7.5 give 4.5.

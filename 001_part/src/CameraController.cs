@@ -73,8 +73,8 @@ public class CameraController : CallaNixObject {
 	private void Start()
 	{
 	 	Vector3 euler = transform.eulerAngles;
-        xDeg = euler.x;
-        yDeg = euler.y;
+        xDeg = euler.y;
+        yDeg = euler.x;
         
         ChangeDistance(distance); 
         if(rigidbody)
@@ -88,7 +88,7 @@ public class CameraController : CallaNixObject {
         }
         distance0 = distance;
         changeRotation = true;
-		RotateBehindTarget();
+		if(target) RotateBehindTarget();
 	}
 	
 	void Update()

@@ -365,12 +365,12 @@ public class ChangeCamera : MonoBehaviour {
 		Registry.introIsPlaying = introIsPlaying;
 		if(introIsPlaying)
 		{
-			Registry.player.GetComponent<BotCtrl>().show(showPlayer);
+			if(Registry.player) Registry.player.GetComponent<BotCtrl>().show(showPlayer);
 			showPlayerOneTime = true;
 		}
 		else if(showPlayerOneTime)
 		{
-			Registry.player.GetComponent<BotCtrl>().show(true);
+			if(Registry.player) Registry.player.GetComponent<BotCtrl>().show(true);
 			showPlayerOneTime = false;
 		}
 		

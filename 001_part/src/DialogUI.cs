@@ -73,6 +73,8 @@ public class DialogUI : MonoBehaviour {
 		if(show) {
 			Settings.dialogUILocked = true;
 			Settings.activePopups.Add("chooseDialog");
+		} else {
+			Settings.activePopups.Remove("chooseDialog");
 		}
 	}
 	

@@ -219,8 +219,8 @@ public class Dog : CallaNixObject
     float trPos = (activeAxis == axisEnum.X) ? transform.position.x : transform.position.z;
     float initPos = (activeAxis == axisEnum.X) ? initHPosition.x : initHPosition.z;
 		bool needStop, needFlip;
-		// At an end, while moving toward it, Dizzy is called and velocity is not written this
-		// frame; e.g. start x 0, rightDistance 2, forward, x 2.1.
+		// At an end, while moving toward it, Dizzy is called and the velocity along the axis is
+		// zeroed; e.g. start x 0, rightDistance 2, forward, x 2.1.
 		needFlip = (trPos >= initPos + rightDistance) && forward;
 		if (needFlip) {
 			Dizzy();
@@ -241,6 +241,7 @@ public class Dog : CallaNixObject
 				isStanding = false;
 			}
 		} else {
+			rigidbody.velocity = new Vector3(0, rigidbody.velocity.y, 0);
 			isStanding = true;
 		}
 	}

@@ -46,7 +46,7 @@ public class FinishTrigger : CallaNixObject {
 	}
 	
 	void Update () {
-		Registry.levelTime += Time.deltaTime;
+		if(!Registry.levelFinished) Registry.levelTime += Time.deltaTime;
 	}
 	
 	void OnTriggerEnter(Collider other)
@@ -59,6 +59,7 @@ public class FinishTrigger : CallaNixObject {
 	
 	private void ShowFinishScreen()
 	{
+		if(Registry.levelFinished) return;
 		Invoke("DoFinishActions", finishDelay);
 		if(lookTarget)
 		{

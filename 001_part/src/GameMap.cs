@@ -724,9 +724,8 @@ public class GameMap : MonoBehaviour
                     EnableMapButtons(false);
                     sceneControl.GetComponent<MenuScene>().SetAction("minigame");
                     if (sounds) sounds.GetComponent<Sounds>().PlayButtonPressedAudio();
-                    
-                    Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
                 }
+                Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
             }
             if (btn.Pressed) Settings.allowDragMap = false; // "Disable" after pressed start, in this case will not work if do it after pressed end
         }
@@ -745,9 +744,8 @@ public class GameMap : MonoBehaviour
                     if (OnShowApps != null) {
                         OnShowApps();
                     }
-                    
-                    Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
                 }
+                Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
             }
             if (btn.Pressed) Settings.allowDragMap = false;
         }
@@ -771,9 +769,8 @@ public class GameMap : MonoBehaviour
                         Settings.unlockPopupReferer = "map";
                         OnShowStore(0);
                     }
-                    
-                    Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
                 }
+                Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
             }
             if (btn.Pressed) Settings.allowDragMap = false;
         }
@@ -797,9 +794,8 @@ public class GameMap : MonoBehaviour
                     Settings.forParentsActive = true;
                     if (forParentsWindow) forParentsWindow.GetComponent<dfPanel>().IsVisible = true;
                     if (sounds) sounds.GetComponent<Sounds>().PlayButtonPressedAudio();
-                    
-                    Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
                 }
+                Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
             }
             if (btn.Pressed) Settings.allowDragMap = false;
         }
@@ -827,10 +823,9 @@ public class GameMap : MonoBehaviour
                             Settings.unlockPopupReferer = "bar";
                             OnShowStore(0);
                         }
-                        
-                        Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
                     }
                 }
+                Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
             }
             if (btn.Pressed) Settings.allowDragMap = false;
         }
@@ -850,9 +845,8 @@ public class GameMap : MonoBehaviour
                     this.levelChanged = false;
                     GoToLevel(true);
                     if (sounds) sounds.GetComponent<Sounds>().PlayButtonPressedAudio();
-                    
-                    Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
                 }
+                Invoke("AllowDragMap", 0.1f); // Disable map after delay on android
             }
             if (btn.Pressed) Settings.allowDragMap = false;
         }
@@ -904,7 +898,7 @@ public class GameMap : MonoBehaviour
         if (cartBtn) {
             if (PlayerPrefs.HasKey("hideCartButton")) {
                 bool cartHidden = true;
-                cartBtn.SetActive(cartHidden);
+                cartBtn.SetActive(!cartHidden);
             }
             // Rescale
             RescaleCartBtn();

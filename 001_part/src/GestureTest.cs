@@ -9,6 +9,7 @@ public class GestureTest : MonoBehaviour
 {
     private float fingerStartTime = 0.0f;
     private Vector2 fingerStartPos = Vector2.zero;
+    private int swipeFingerId;
 
     private bool isSwipe = false;
     private float minSwipeDist = 50.0f;
@@ -53,6 +54,7 @@ public class GestureTest : MonoBehaviour
                         isSwipe = true;
                         fingerStartTime = Time.time;
                         fingerStartPos = touch.position;
+                        swipeFingerId = touch.fingerId;
                         break;
 
                     // Cancel the swipe.
@@ -65,7 +67,7 @@ public class GestureTest : MonoBehaviour
                         float gestureTime = Time.time - fingerStartTime;
                         float gestureDist = (touch.position - fingerStartPos).magnitude;
 
-                        if (isSwipe && gestureTime < maxSwipeTime && gestureDist > minSwipeDist)
+                        if (isSwipe && touch.fingerId == swipeFingerId && gestureTime < maxSwipeTime && gestureDist > minSwipeDist)
                         {
                             Vector2 direction = touch.position - fingerStartPos;
                             swipeType = Vector2.zero;

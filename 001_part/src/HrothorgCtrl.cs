@@ -178,6 +178,7 @@ public class HrothorgCtrl : CallaNixObject
 		if(timeToEnableControls > 0)
 		{
 			timeToEnableControls -= Time.deltaTime;
+			if(timeToEnableControls <= 0) disabledControls = false;
 		}
 		else
 		{

@@ -161,7 +161,7 @@ public class MainUI : MonoBehaviour
 		VCButtonBase button = VCButtonBase.GetInstance("PlayB");
 		if(button)
 		{    		
-			if ( button.PressEndedThisFrame ) 
+			if ( button.PressEndedThisFrame && (button.TouchWasCollidingWhenPressEnded || DRUtils.EditorMode()) ) 
 			{
 					Debug.LogWarning("PlayB pressed at > " + Time.time);
 					

@@ -195,10 +195,10 @@ public class MenuScene : MonoBehaviour
 	  				Debug.LogWarning("Choose pressed at > " + Time.time);
                     if (OnChoosePlayer != null) OnChoosePlayer();
 					if(sounds) sounds.GetComponent<Sounds>().PlayButtonPressedAudio();
-					// Dragging is turned off while the button is held (below) and turned back on
-					// 0.1 s after release.
-					Invoke("AllowDragMap", 0.1f);
 				}
+				// Dragging is turned off while the button is held (below) and turned back on
+				// 0.1 s after release, on the button or off it.
+				Invoke("AllowDragMap", 0.1f);
 		  }
 		  if(button.Pressed)
 		  {

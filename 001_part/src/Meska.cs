@@ -83,8 +83,8 @@ public class Meska : MonoBehaviour
     protected Animator animator;
 
     /// <summary>
-    /// Duration in seconds of each facing tween: 0.9 at first, halved to 0.45 by the Reset in
-    /// Start, doubled back to 0.9 by a return, and halved again by the next Reset.
+    /// Duration in seconds of each facing tween: 0.9 at first, set to half of that, 0.45, by every
+    /// Reset, and doubled back to 0.9 by a return.
     /// </summary>
     private float rotateSpeed = 0.90000004f;
     /// <summary>
@@ -190,10 +190,10 @@ public class Meska : MonoBehaviour
     private void Update ()
     {
         // Only reacts once the player is more than 0.5 units away along the active axis, so the
-        // bear doesn't keep flipping while overlapping the player; the side is still judged by x.
+        // bear doesn't keep flipping while overlapping the player.
         if (OneAxisDistance(transform, target) > 0.5 && currentState == State.Walk)
         {
-            if (target.position.x > transform.position.x)
+            if (AxisPosition(target) > AxisPosition(transform))
             {
                 if (movementDirection != Moving.Forward)
                 {
@@ -214,18 +214,18 @@ public class Meska : MonoBehaviour
         // at x 3 with hSpeed -0.2 calls MoveForward.
         if (!isRotating && currentState == State.Walk)
         {
-            if ((target.position.x > transform.position.x) && (hSpeed <= 0))
+            if ((AxisPosition(target) > AxisPosition(transform)) && (hSpeed <= 0))
             {
                 MoveForward();
             }
-            else if ((target.position.x < transform.position.x) && (hSpeed >= 0))
+            else if ((AxisPosition(target) < AxisPosition(transform)) && (hSpeed >= 0))
             {
                 MoveBackwards();
             }
         }
 
         // Dizzy lasts one frame: it starts the slow-down tween, parks currentState in Idle, which
-        // OnTriggerEnter ignores, and schedules ChangeStateToWalk after dizzyTime.
+        // OnTriggerEnter and OnCollisionEnter ignore, and schedules ChangeStateToWalk after dizzyTime.
         if (currentState == State.Dizzy)
         {
             SlowMoving(stopSpeed, slowSpeed);
@@ -242,9 +242,10 @@ public class Meska : MonoBehaviour
             multiplier = fasterMultiplier;
         }
 
-        // Keeps the physics y velocity so gravity and the trap's upward force still act; z is
-        // always zeroed.
-        rigidbody.velocity = new Vector3(speed * hSpeed * multiplier, rigidbody.velocity.y, 0);
+        // Keeps the physics y velocity so gravity and the trap's upward force still act; only the
+        // active axis moves.
+        float axisSpeed = speed * hSpeed * multiplier;
+        rigidbody.velocity = (activeAxis == axisEnum.X) ? new Vector3(axisSpeed, rigidbody.velocity.y, 0) : new Vector3(0, rigidbody.velocity.y, axisSpeed);
 
         // Runs the animator routine picked by ChangeState; it is only assigned once Start's Reset
         // calls ChangeState(0).
@@ -272,8 +273,12 @@ public class Meska : MonoBehaviour
             {
                 fromAngle = yRot;
                 // Example with the X axis (deltaAngle 90) and positiveDirection true: forward
-                // gives 90, backwards 270; the result is not wrapped, so it can reach 450.
+                // gives 90, backwards 270; like Reset's yRot, 450 wraps to 90.
                 toAngle = (forward == true ? 0 : 180) + deltaAngle + directionAngle;
+                if (toAngle >= 360)
+                {
+                    toAngle -= 360;
+                }
 
                 iTween.ValueTo(gameObject, iTween.Hash(
                     "from", fromAngle,
@@ -323,12 +328,12 @@ public class Meska : MonoBehaviour
     private CurrentStateDelegate CurrentStateFunction;
 
     /// <summary>
-    /// Catches the player only when the bear isn't Dizzy and the player's BotCtrl isn't already
-    /// dizzy, so a stunned player isn't hit again.
+    /// Catches the player only when the bear isn't stunned (Dizzy or Idle) and the player's BotCtrl
+    /// isn't already dizzy, so a stunned player isn't hit again.
     /// </summary>
     void OnCollisionEnter (Collision collision)
     {
-        if (collision.gameObject.tag == "Player" && currentState != State.Dizzy)
+        if (collision.gameObject.tag == "Player" && currentState != State.Dizzy && currentState != State.Idle)
         {
             if (Registry._debug)
             {
@@ -381,8 +386,9 @@ public class Meska : MonoBehaviour
             }
             else
             {
-                // While returning home, a trap pushes the bear along +x instead of stunning it.
-                rigidbody.AddForce(Vector3.right * 600);
+                // While returning home, a trap pushes the bear along the active axis instead of
+                // stunning it.
+                rigidbody.AddForce(((activeAxis == axisEnum.X) ? Vector3.right : Vector3.forward) * 600);
             }
         }
     }
@@ -634,7 +640,7 @@ public class Meska : MonoBehaviour
 
             // Sets forward without requesting a turn; the facing changes with the next MoveForward
             // or MoveBackwards.
-            forward = (target.position.x > transform.position.x) ? true : false;
+            forward = (AxisPosition(target) > AxisPosition(transform)) ? true : false;
 
             if (hSpeed < 0)
             {
@@ -679,8 +685,8 @@ public class Meska : MonoBehaviour
     }
 
     /// <summary>
-    /// Walks toward +x at 0.2 of full speed, 0.5 with speed 2.5 since Return never uses the
-    /// multiplier, and requests a turn only when the bear faced backwards.
+    /// Walks forward along the active axis at 0.2 of full speed, 0.5 with speed 2.5 since Return
+    /// never uses the multiplier, and requests a turn only when the bear faced backwards.
     /// </summary>
     public void GoHome ()
     {
@@ -754,7 +760,12 @@ public class Meska : MonoBehaviour
 
         forward = false;
 
-        rotateSpeed *= 0.5f;
+        CancelInvoke();
+        iTween.Stop(gameObject);
+        isRotating = false;
+
+        rotateSpeed = normalRotateSpeed * 0.5f;
+        directionAngle = positiveDirection ? 0 : 180;
 
         // Example: axis X gives deltaAngle 90, so yRot = 180 + 90 + directionAngle, which is 270,
         // or 450 wrapped to 90 when directionAngle is 180.
@@ -866,6 +877,14 @@ public class Meska : MonoBehaviour
             rigidbody.constraints |= RigidbodyConstraints.FreezePositionX;
             rigidbody.constraints &= ~RigidbodyConstraints.FreezePositionZ;
         }
+    }
+
+    /// <summary>
+    /// Position along the active axis.
+    /// </summary>
+    private float AxisPosition (Transform obj)
+    {
+        return (activeAxis == axisEnum.X) ? obj.position.x : obj.position.z;
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ public class Projectile2 : MonoBehaviour {
 	// detect fire key and spawn projectile at timed intervals
 	void Update () 
     {
-        if (BabyGameSettings.projectilesCount > BabyGameSettings.MAX_ORANGES_IN_AIR || BabyGameSettings.usedOranges == BabyGameSettings.totalOranges)
+        if (BabyGameSettings.projectilesCount >= BabyGameSettings.MAX_ORANGES_IN_AIR || BabyGameSettings.usedOranges == BabyGameSettings.totalOranges)
         {
             return;
         }

@@ -308,7 +308,7 @@ void Update () {
 			
 		}
 		
-		if (eqPositions && players[i]){
+		if (eqPositions && players[i] && players[0]){
 			players[i].transform.position = players[0].transform.position;
 		}
 		
@@ -385,6 +385,8 @@ void Update () {
 
  private void CheckPlayerDependencies(){
 	 
+	 if (!scene) return;
+
 	 //SCENE >>>
 	 if (scene.GetComponent<SceneInput>()){
 	 	scene.GetComponent<SceneInput>().player = players[activePlayerId];

@@ -1,7 +1,5 @@
 using UnityEngine;
-#if  (UNITY_IOS || UNITY_ANDROID) || UNITY_BLACKBERRY || (UNITY_WP8 || UNITY_WP8_1)
 using ns.elanmanager;
-#endif
 
 public class Reminders : MonoBehaviour {
 

@@ -370,22 +370,22 @@ public class TriggerCommands : CallaNixObject
             }
         }
 
-        if (target2 && command2 != commEnum.None)
+        if (target2 && command2 != commEnum.None && target2.GetComponent<CallaNixObject>())
         {
             target2.GetComponent<CallaNixObject>().ExecuteCommand(command2.ToString(), null);
         }
 
-        if (target3 && command3 != commEnum.None)
+        if (target3 && command3 != commEnum.None && target3.GetComponent<CallaNixObject>())
         {
             target3.GetComponent<CallaNixObject>().ExecuteCommand(command3.ToString(), null);
         }
 
-        if (target4 && command4 != commEnum.None)
+        if (target4 && command4 != commEnum.None && target4.GetComponent<CallaNixObject>())
         {
             target4.GetComponent<CallaNixObject>().ExecuteCommand(command4.ToString(), null);
         }
 
-        if (target5 && command5 != commEnum.None)
+        if (target5 && command5 != commEnum.None && target5.GetComponent<CallaNixObject>())
         {
             target5.GetComponent<CallaNixObject>().ExecuteCommand(command5.ToString(), null);
         }
@@ -429,7 +429,7 @@ public class TriggerCommands : CallaNixObject
     {
         bool res = false;
 
-        if ((go == activator) || (go.tag == activatorTag))
+        if ((go == activator) || (go && go.tag == activatorTag))
         {
             res = true;
         }

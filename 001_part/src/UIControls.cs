@@ -292,9 +292,8 @@ public class UIControls : MonoBehaviour {
 		
 		Debug.LogWarning( "[ " + sW + "x" + sH + " ]" );
 
-		// Large layout for heights above 1500. This branch does not clear the flag, so a height
-		// over 1500 that is not 2048x1536 also enters the height-over-700 branch below, which
-		// rescales the same objects again.
+		// Large layout for heights above 1500. This branch clears the flag, so the height-over-700
+		// branch below leaves its layout alone.
 		if( sH > 1500 && restOfTheCodeShouldRun ){
 			if( leftB ){
 				leftB.transform.localScale = new Vector3(1, 1, 1);
@@ -354,6 +353,8 @@ public class UIControls : MonoBehaviour {
 			if( checkPointArrow ){
 				checkPointArrow.transform.localScale = new Vector3(1f, 1f, 1);
 			}
+
+			restOfTheCodeShouldRun = false;
 		}
 
 		// At 2048x1536 the branch above has already set the panels, loading label and arrow. This
@@ -995,11 +996,9 @@ public class UIControls : MonoBehaviour {
 		
 		
 		// Get Time:
-		countTime = !Registry.introIsPlaying;
-		
-		// The countdown runs only outside the intro and only while not paused, and it is clamped
-		// at zero: 0.01 s left minus a 0.016 s frame becomes 0.
-		if( countTime ){
+		// The countdown runs only where the level counts time, outside the intro and only while
+		// not paused, and it is clamped at zero: 0.01 s left minus a 0.016 s frame becomes 0.
+		if( countTime && !Registry.introIsPlaying ){
 			if( timeLeft > 0f ){
 				// Update the elapsed time
 				timeElapsed = Time.time - startTime;
@@ -1335,7 +1334,7 @@ public class UIControls : MonoBehaviour {
 		);
 		
 		finalTime +=  (detailLevel >= MINUTES
-			? ( (detailLevel == HOURS) && (minutes < 10) ? "0" : "0" ) + minutes + ":"
+			? ( (minutes < 10) ? "0" : string.Empty ) + minutes + ":"
 			: string.Empty
 		); 
         

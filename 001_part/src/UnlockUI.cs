@@ -624,7 +624,7 @@ public class UnlockUI : MonoBehaviour
 		                          && Settings.connectedToInternet;
 		buttonStateLevel = button_state_level;
 		
-		bool texts_state_level = coins > strawberries;
+		bool texts_state_level = coins >= strawberries;
 
 		bool button_state_strawberies = Settings.videoCountForFreeStrawberries > 0
 		                                && this.psdkSetup.GetComponent<PSDKRewardedAds> ().IsAdReady ()

@@ -1,7 +1,9 @@
-// Stand-in for the ELAN local-notification plug-in's ELANManager (global, as Reminders.cs calls it): notifications
+// Stand-in for the ELAN local-notification plug-in's ELANManager (in ns.elanmanager, as Reminders.cs uses it): notifications
 // are recorded in Scheduled (pending) and Cancelled (ids) and logged; nothing is shown. Cleared on Host.Resetting.
 using System.Collections.Generic;
 using UnityEngine;
+
+namespace ns.elanmanager;
 
 public static class ELANManager
 {

@@ -49,6 +49,7 @@ namespace UnityEngine
     {
 
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
+        public void CancelInvoke() => Host.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);

@@ -1,4 +1,4 @@
-// Stand-in for iTween (global static class): Hash and ValueTo as the game calls them. Value tweens run
+// Stand-in for iTween (global static class): Hash, ValueTo and Stop as the game calls them. Value tweens run
 // from the hidden "iTween" object, side by side (a new one cancels none), and are dropped on Host.Resetting.
 using System;
 using System.Collections;
@@ -45,6 +45,9 @@ public static class iTween
         });
         if (args["onstart"] is string onStart) target.SendMessage(onStart);
     }
+
+    /// <summary>Drops every tween of that GameObject; its callbacks are not called.</summary>
+    public static void Stop(GameObject target) { tweens.RemoveAll(t => t.go == target); }
 
     internal static void Tick(float dt)
     {
