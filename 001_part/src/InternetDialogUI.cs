@@ -58,6 +58,7 @@ public class InternetDialogUI : MonoBehaviour
 
     void CloseDialog()
     {
+        if (dialogPanel && dialogPanel.transform.localPosition.y != 0) return;   // hidden: nothing to close
         Debug.LogWarning("DialogCloseB pressed at > " + Time.time);
         Show(false);
 		if(sounds) sounds.GetComponent<Sounds>().PlayButtonPressedAudio();
