@@ -1,4 +1,4 @@
-// P1 the in-level HUD (UIControls) and M10 the level finish (FinishTrigger, FinishUI), driven by VC buttons,
+// The in-level HUD (UIControls) and the level finish (FinishTrigger, FinishUI), driven by VC buttons,
 // keys and trigger messages.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// M1-M4, M11, M12: the intro hands off to the map; the map controller, the world map, its drag, the save and Back.
+// The intro hands off to the map; the map controller, the world map, its drag, the save and Back.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// U6-U11: the daily bonus, choosing a character, the cover page and character scene, the no-internet
+// The daily bonus, choosing a character, the cover page and character scene, the no-internet
 // dialog, the pause menu and the reset popup, driven through their VC buttons as the scenes hold them.
 using UnityEngine;
 using Xunit;
@@ -181,7 +181,7 @@ public class PopupTests : HostTest
 		Host.Step ();
 		GameObject player = Inactive ("Player");
 		player.AddComponent<BotCtrl> ();
-		Registry.player = player;            // the level's active player, as Registry sets it up (M9)
+		Registry.player = player;            // the level's active player, as Registry sets it up
 		GameObject pause = Inactive ("PauseUI");
 		PauseUI ui = pause.AddComponent<PauseUI> ();
 		ui.pausePanel = With<UIAnchor> ("Pause (C)").gameObject;

@@ -1,4 +1,4 @@
-// S1: the first scene waits for the ad SDK, then loads the next scene once.
+// The first scene waits for the ad SDK, then loads the next scene once.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// U1-U5: the unlock popup and the store (UnlockUI with StoreButtonsUI, billing answers unpaid), rewarded videos
+// The unlock popup and the store (UnlockUI with StoreButtonsUI, billing answers unpaid), rewarded videos
 // (PSDKRewardedAds), the in-level video banner (VideoUI) and the interstitial gate (AdService).
 using System.Collections.Generic;
 using TabTale.Plugins.PSDK;
