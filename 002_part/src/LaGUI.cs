@@ -53,11 +53,11 @@ public class LaGUI : MonoBehaviour
     {
         // Checked in this order, so with several gallery scripts on one object the carousel wins,
         // then the filmstrip; the result stays fixed after Start.
-        if ((bool)GetComponent(typeof(Carousel)))
+        if (GetComponent(typeof(Carousel)))
             galleryType = "carousel";
-        else if ((bool)GetComponent(typeof(Filmstrip)))
+        else if (GetComponent(typeof(Filmstrip)))
             galleryType = "filmstrip";
-        else if ((bool)GetComponent(typeof(Swap)))
+        else if (GetComponent(typeof(Swap)))
             galleryType = "swap";
         else
             galleryType = string.Empty;
@@ -95,15 +95,15 @@ public class LaGUI : MonoBehaviour
 
         // Only the first missing asset is reported, and it is logged again on every GUI event
         // until assigned.
-        if (!(bool)s1)
+        if (!s1)
             Debug.LogError("Skin missing... Please assign a skin to the LaGUI component.");
-        else if (!(bool)arrowBtnL)
+        else if (!arrowBtnL)
             Debug.LogError("Left button texture missing... Please asign a texture to the LaGUI component");
-        else if (!(bool)arrowBtnR)
+        else if (!arrowBtnR)
             Debug.LogError("Right button texture missing... Please asign a texture to the LaGUI component");
-        else if (!(bool)arrowBtnU)
+        else if (!arrowBtnU)
             Debug.LogError("Up button texture missing... Please asign a texture to the LaGUI component");
-        else if (!(bool)arrowBtnD)
+        else if (!arrowBtnD)
             Debug.LogError("Down button texture missing... Please asign a texture to the LaGUI component");
         else
         {
