@@ -20,14 +20,14 @@ public class DialogUI : MonoBehaviour {
 	private int sH;
 	
 	private void Awake() {
-		bool resolutionScaled = true;
+		bool adjustScale = true;
 		sW = MDUtils.GetResolution()["width"];
 		sH = MDUtils.GetResolution()["height"];
-		if(sH > 1500 && resolutionScaled) {
+		if(sH > 1500 && adjustScale) {
 			scaleFactor = 1.9f;
-			resolutionScaled = false;
+			adjustScale = false;
 		}
-		if(sH > 700 && resolutionScaled) {
+		if(sH > 700 && adjustScale) {
 			scaleFactor = 1.2f;
 		}
 		
