@@ -146,7 +146,7 @@ public class ChooseUI : MonoBehaviour
 		SelectPlayer(playerIdChosen);
 		if(null!=sounds){
 			
-			sounds.GetComponent<Sounds>().PlayChingChingAudio((Camera.main).gameObject);
+			sounds.GetComponent<Sounds>().PlayChingChingAudio(Camera.main.gameObject);
 		}
 		
 	}
