@@ -291,7 +291,6 @@ public class FinishTrigger : CallaNixObject {
 	
 	private void FadeOutSound(AudioSource snd, float duration)
 	{
-		TweenParms tw = new TweenParms();
 		TweenParms twP = new TweenParms();
 		twP.Prop("volume",0);
 		HOTween.To(snd, duration, twP);
