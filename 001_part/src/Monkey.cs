@@ -318,14 +318,14 @@ public class Monkey : CallaNixObject
         // the monkey and hides it until dropped.
         if (coin)
         {
-            coin.GetComponent<Coin> ().activeAxis = (Coin.axisEnum)(activeAxis == axisEnum.X ? Coin.axisEnum.X : Coin.axisEnum.Z);
+            coin.GetComponent<Coin> ().activeAxis = activeAxis == axisEnum.X ? Coin.axisEnum.X : Coin.axisEnum.Z;
             coin.GetComponent<Coin> ().positiveDirection = positiveDirection;
 
             CircularMovement circularMovement = coin.GetComponent<CircularMovement> ();
 
             if (circularMovement)
             {
-                circularMovement.activeAxis = (CircularMovement.axisEnum)(activeAxis == axisEnum.X ? CircularMovement.axisEnum.X : CircularMovement.axisEnum.Z);
+                circularMovement.activeAxis = activeAxis == axisEnum.X ? CircularMovement.axisEnum.X : CircularMovement.axisEnum.Z;
                 circularMovement.UpdateInitPosition (transform.position + new Vector3 (0f, 1.5f, 0f));
             }
 
