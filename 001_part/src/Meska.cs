@@ -769,7 +769,7 @@ public class Meska : MonoBehaviour
 
         // Example: axis X gives deltaAngle 90, so yRot = 180 + 90 + directionAngle, which is 270,
         // or 450 wrapped to 90 when directionAngle is 180.
-        deltaAngle = ((activeAxis == axisEnum.X)) ? 90 : 0;
+        deltaAngle = (activeAxis == axisEnum.X) ? 90 : 0;
 
         if (forward == true)
         {
