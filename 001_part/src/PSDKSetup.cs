@@ -34,12 +34,12 @@ public class PSDKSetup : MonoBehaviour
 
 	void OnEnable()
 	{
-		PsdkStartupListnerService.Instance.onPsdkReady += new System.Action(OnPsdkReady);
+		PsdkStartupListnerService.Instance.onPsdkReady += OnPsdkReady;
 	}
 
 	void OnDisable()
 	{
-		PsdkStartupListnerService.Instance.onPsdkReady -= new System.Action(OnPsdkReady);        
+		PsdkStartupListnerService.Instance.onPsdkReady -= OnPsdkReady;        
 	}
 
 	void OnPsdkReady()
