@@ -68,9 +68,9 @@ public class StoreButtonsUI : MonoBehaviour {
 	public void positionButtons(int mode, int submode, bool isStore=false) {
 				mode = Mathf.Clamp(mode, 0, 4);
 
-				Dictionary<string, Dictionary<string, string>> [,] buttonsLayout_1 = buttonsLayout;
+				Dictionary<string, Dictionary<string, string>> [,] layout = buttonsLayout;
 				if(isStore && mode!=3) {
-						buttonsLayout_1 = buttonsLayoutStore;
+						layout = buttonsLayoutStore;
 						mode = Mathf.Clamp(mode, 0, 1);
 						submode = Mathf.Clamp(submode, 0, 1);
 				}
@@ -97,9 +97,9 @@ public class StoreButtonsUI : MonoBehaviour {
 
 				foreach(GameObject t in uiElements) {
 
-					if((t!=null) && (buttonsLayout_1[mode, submode].ContainsKey(t.name))) {
+					if((t!=null) && (layout[mode, submode].ContainsKey(t.name))) {
 
-						Dictionary<string, string> settings = buttonsLayout_1[mode, submode][t.name];
+						Dictionary<string, string> settings = layout[mode, submode][t.name];
 
 						if(settings["enabled"]=="true") {
 							t.transform.SetLocalPositionY(float.Parse(settings["yPos"]));
