@@ -1325,7 +1325,7 @@ public class UIControls : MonoBehaviour {
 		uint totalTime = (uint)Mathf.Floor(time);
 		
 		uint hours = (uint)Mathf.Floor(totalTime / 3600);
-    	uint minutes = (uint)(totalTime - hours * 3600 ) / 60;
+    	uint minutes = (totalTime - hours * 3600 ) / 60;
     	uint seconds = totalTime - hours * 3600 - minutes * 60;
 		
 		string finalTime = (detailLevel == HOURS   
