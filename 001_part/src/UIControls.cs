@@ -61,8 +61,8 @@ public class UIControls : MonoBehaviour {
 	public GameObject blackFader;
 
 	/// <summary>
-	/// Reassigned every frame in Update as the inverse of Registry.introIsPlaying; the level
-	/// countdown advances only while it is true.
+	/// Cleared by GetInitialTime for the levels that keep no time; the level countdown advances
+	/// only while it is true and the intro is not playing.
 	/// </summary>
 	[HideInInspector]
 	public bool countTime = true;
