@@ -190,7 +190,7 @@ void Update () {
 		
 		foreach(GameObject coin_obj in coins){
 			
-		coin_guide_data = (CoinGuide)coin_obj.GetComponent<CoinGuide>();
+		coin_guide_data = coin_obj.GetComponent<CoinGuide>();
 		
 		GameObject newCoin = (GameObject)Instantiate(coinPrefab,coin_obj.transform.position,coin_obj.transform.rotation);
 		
@@ -332,7 +332,7 @@ void Update () {
 	 
 	 GameObject current = players[activePlayerId];
 	 
-	 BotCtrl currentCtrl = (BotCtrl)players[activePlayerId].GetComponent<BotCtrl>();
+	 BotCtrl currentCtrl = players[activePlayerId].GetComponent<BotCtrl>();
 	 
 	 Vector3 velocity 		= current.rigidbody.velocity;
 	 Vector3 position 		= current.transform.position;
@@ -362,7 +362,7 @@ void Update () {
 	 //set current state:
 	 GameObject newPlayer = 	players[activePlayerId];
 	 
-	 BotCtrl newPlayerCtrl = (BotCtrl)players[activePlayerId].GetComponent<BotCtrl>();
+	 BotCtrl newPlayerCtrl = players[activePlayerId].GetComponent<BotCtrl>();
 	 
 		 newPlayer.rigidbody.velocity 	= velocity;
 		 newPlayer.transform.position 	= position;
@@ -497,7 +497,7 @@ public class ReminderDays {
 			int day 	= System.DateTime.Now.Day;
 			
     DateTime today = new DateTime(year, month, day, 17, 0,0);
-    DateTime futureDate = today.AddDays((double)5);
+    DateTime futureDate = today.AddDays(5);
 
     int rand = UnityEngine.Random.Range(1, 60);
     futureDate = futureDate.AddMinutes(rand);
