@@ -151,7 +151,7 @@ public class ProjectileHandler2 : MonoBehaviour {
 
     void CalculateAccuracy()
     {
-        float res = (float)BabyGameSettings.goodTargetsHitCount / (float)BabyGameSettings.usedOranges * 100;
+        float res = (float)BabyGameSettings.goodTargetsHitCount / BabyGameSettings.usedOranges * 100;
         BabyGameSettings.accuracyPercentage = (int)res;
     }
 }
