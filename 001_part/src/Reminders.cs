@@ -81,7 +81,7 @@ public class Reminders : MonoBehaviour {
      PlayerPrefs.SetInt("notify-4d", id4Days); //set the id (int) of a new notification
 
 
-    int ccid = 0;
+    int idFriday = 0;
 
      for(int i=0; i< 10; i++){
 
@@ -91,10 +91,10 @@ public class Reminders : MonoBehaviour {
 
       }
 
-       ccid = ELANManager.SendNotification(title, getMessage(), rd.getFriday(i+1) );
-       if (ccid > 0) {
+       idFriday = ELANManager.SendNotification(title, getMessage(), rd.getFriday(i+1) );
+       if (idFriday > 0) {
 
-         PlayerPrefs.SetInt("notify-f" + (i), ccid); //set the id (int) of a new notification
+         PlayerPrefs.SetInt("notify-f" + (i), idFriday); //set the id (int) of a new notification
        }
 
 
