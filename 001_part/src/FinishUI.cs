@@ -471,7 +471,7 @@ public class FinishUI : MonoBehaviour {
 	private void TweenStart(TweenEvent e) {
 		if(e.parms != null) {
 						
-			string currentState = ((object[])e.parms)[0].ToString();
+			string currentState = e.parms[0].ToString();
 			
 			Debug.LogWarning(""+currentState+": Started at "+Time.time+" s.");
 			
@@ -486,7 +486,7 @@ public class FinishUI : MonoBehaviour {
 	
 	private void TweenComplete(TweenEvent e) {
 		if(e.parms != null) {
-			string currentState = ((object[])e.parms)[0].ToString();
+			string currentState = e.parms[0].ToString();
 			
 			Debug.LogWarning(""+currentState+": Complete at "+Time.time+" s.");
 			
