@@ -102,9 +102,6 @@ public class FinishUI : MonoBehaviour {
 		Show(false);		
 	}
 	
-	private static Dictionary<string, int> eq = null;
-	private static Dictionary<string, int> er = null;
-	
 	void OnEnable() {
 		FinishTrigger.OnLevelFinish += HandleLevelFinish;
 		if(miniGame) {
