@@ -436,18 +436,18 @@ public class GameMap : MonoBehaviour
         
         // for debug purposes
         if (Input.GetKeyDown(KeyCode.P)) {
-			int prevLevel2 = currentLevel;
+			int prevLevel = currentLevel;
             currentLevel = NextLevel();
-			if (prevLevel2 != currentLevel) {
-				this.RotatePlayer(prevLevel2 < currentLevel);
+			if (prevLevel != currentLevel) {
+				this.RotatePlayer(prevLevel < currentLevel);
 			}
 			this.GoToLevel(true);
         }
         if (Input.GetKeyDown(KeyCode.O)) {
-			int prevLevel3 = currentLevel;
+			int prevLevel = currentLevel;
             currentLevel = PrevLevel();
-			if (prevLevel3 != currentLevel) {
-				this.RotatePlayer(prevLevel3 < currentLevel);
+			if (prevLevel != currentLevel) {
+				this.RotatePlayer(prevLevel < currentLevel);
 			}
 			this.GoToLevel(true);
         }
