@@ -537,21 +537,20 @@ public class GameMap : MonoBehaviour
 				x +=  initPosDelta.x;
 				y +=  initPosDelta.y;
 		}
-        Vector2 deltaPlayerZ;
-        deltaPlayerZ = new Vector2();
+        Vector2 deltaPlayer = new Vector2();
 		if (useBounds) {
 			if (x < minPos.x) {
-				deltaPlayerZ.x = minPos.x - x;
+				deltaPlayer.x = minPos.x - x;
 			}
 			if (x > maxPos.x) {
-				deltaPlayerZ.x = maxPos.x - x;
+				deltaPlayer.x = maxPos.x - x;
 			}
 			x = Mathf.Clamp(x, minPos.x, maxPos.x);
 			if (y < minPos.y) {
-				deltaPlayerZ.y = minPos.y - y;
+				deltaPlayer.y = minPos.y - y;
 			}
 			if (y > maxPos.y) {
-				deltaPlayerZ.y = maxPos.y - y;
+				deltaPlayer.y = maxPos.y - y;
 			}
 			y = Mathf.Clamp(y, minPos.y, maxPos.y);
 		}
@@ -579,7 +578,7 @@ public class GameMap : MonoBehaviour
 		
 		// Player bg
         TweenParms parmsPlayer = new TweenParms();
-		parmsPlayer.Prop("localPosition", new Vector3(deltaPlayerZ.x, deltaPlayerZ.y, player.transform.localPosition.z));
+		parmsPlayer.Prop("localPosition", new Vector3(deltaPlayer.x, deltaPlayer.y, player.transform.localPosition.z));
 		HOTween.To(player.transform, useSpeed ? curSpeed : 0.1f, parmsPlayer);
     }
 
