@@ -132,8 +132,7 @@ public class GameMap : MonoBehaviour
         }
 
         // scale mapping
-        Resolution re = Screen.currentResolution;
-        var width = re.width; // the width of the current screen resolution, in pixels
+        var width = Screen.currentResolution.width; // the width of the current screen resolution, in pixels
         if (DRUtils.EditorMode()) width = Screen.width;
         scaleFactor = (width+2) / 1536f;
         Debug.LogWarning("$$$ scaleFactor=" + scaleFactor);
@@ -419,7 +418,7 @@ public class GameMap : MonoBehaviour
 							
 							// Rotate player
 							this.RotatePlayer(prevLevel < currentLevel);
-							this.levelChanged = (!(prevLevel == currentLevel));
+							this.levelChanged = prevLevel != currentLevel;
 
                             Settings.popupActive = true;
                             
