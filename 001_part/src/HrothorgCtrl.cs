@@ -288,8 +288,7 @@ public class HrothorgCtrl : CallaNixObject
 		/////////////////////////////////////////
 		directionAngle = positiveDirection ? 0f : 180f;
 
-		float axisMax = Mathf.Abs(h);
-		v = axisMax;
+		v = Mathf.Abs(h);
 		
 		/////////////////////////////////////////
 		// Movement
