@@ -714,10 +714,10 @@ public class HrothorgCtrl : CallaNixObject
 	{
 		int default_layer = 2;
 	    int ignore_layer = 1 << 14;
-		int layerMask3 = 1 << LayerMask.NameToLayer("enemy");
-		int layerMask4 = 1 << LayerMask.NameToLayer("trap");
+		int enemyMask = 1 << LayerMask.NameToLayer("enemy");
+		int trapMask = 1 << LayerMask.NameToLayer("trap");
     
-        finalMask = ~(1 << default_layer | ignore_layer | layerMask3 | layerMask4);
+        finalMask = ~(1 << default_layer | ignore_layer | enemyMask | trapMask);
 	}
 	
 	bool IsLeftFromTarget (GameObject target)
