@@ -63,7 +63,6 @@ public class MenuScene : MonoBehaviour
 	private string sceneToLoad = "";
 	public string minigameScene = "minigame01";
 
-  private static Dictionary<string, int> ep;
 	
   public static event Action OnChoosePlayer;
 
