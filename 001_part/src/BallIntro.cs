@@ -16,8 +16,7 @@ public class BallIntro : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 		if(other.gameObject.tag == "Player") {
-			GameObject go = other.gameObject;
-			Animator an = go.GetComponent<Animator>();
+			Animator an = other.gameObject.GetComponent<Animator>();
 			if(an) {
 				an.SetTrigger("throw");
 			}
