@@ -19,15 +19,15 @@ public class AxisTrigger : MonoBehaviour {
 	}
 
     void OnTriggerEnter(Collider other) {
-        float[] a = new float[2];
-        a[0] = transform.position.x;
-        a[1] = transform.position.z;
+        float[] coords = new float[2];
+        coords[0] = transform.position.x;
+        coords[1] = transform.position.z;
 
         if (toRight) {
-            other.transform.SendMessage("ChangeAxisToRight0", a, SendMessageOptions.DontRequireReceiver);
+            other.transform.SendMessage("ChangeAxisToRight0", coords, SendMessageOptions.DontRequireReceiver);
         }
         else {
-            other.transform.SendMessage("ChangeAxisToLeft0", a, SendMessageOptions.DontRequireReceiver);
+            other.transform.SendMessage("ChangeAxisToLeft0", coords, SendMessageOptions.DontRequireReceiver);
         }
 
         if (Registry.activeAxis != null) {
