@@ -67,9 +67,9 @@ public class AdService {
 		DateTime currentTime = DateTime.Now;
 		// lastTimeAd starts at DateTime's default, so the first check passes; with timeBetweenAds
 		// 10, 12.5 seconds elapsed returns true.
-		double d = (currentTime - lastTimeAd).TotalSeconds;
-		Debug.LogWarning("Time since last ad:: "+d);
-		if(d > timeBetweenAds)
+		double secondsSinceLastAd = (currentTime - lastTimeAd).TotalSeconds;
+		Debug.LogWarning("Time since last ad:: "+secondsSinceLastAd);
+		if(secondsSinceLastAd > timeBetweenAds)
 		{
 			lastTimeAd = currentTime;
 			return true;
