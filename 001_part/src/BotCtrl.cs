@@ -1121,8 +1121,7 @@ public class BotCtrl : RedBeeObject
         preparedToChangeCameraRotation = true;
     }
     
-    public void SetPlayerData (int ind) {
-        int index = ind;
+    public void SetPlayerData (int index) {
         if (index < Registry.playerData.Count) {
             Registry.activeSavePos = index;
             if (hangObj) {
