@@ -1,5 +1,5 @@
 /*
- * The beaver guarding the swamp level (PelkeScene): Meska's job in a smaller form. It sleeps until
+ * The beaver guarding the swamp level (PelkeScene): Meska's role in a smaller form. It sleeps until
  * WakeUp, gets up for wakeUpTime seconds, then chases target (the active player) along its axis,
  * twice as fast while far behind. A trap throws it up and stuns it for dizzyTime. Catching the
  * player makes the player dizzy and hit, tells PelkeScene (playerWasCaught, FadeIn, HideKey),
